@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelResetComponent : MonoBehaviour
+{
+    public virtual void ResetState()
+    {
+    }
+    public virtual void PostResetState()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NotificationManager : MonoBehaviour
+{
+	public NotificationManager()
+	{
+	
+	}
+}
