@@ -114,7 +114,7 @@ public class GUIScreen : MonoBehaviour, IDialogBoxListener
     }
     
     //! @brief Sets the next screen
-    public void SetNextScreen(GUIScreen inNextScreen, bool inBackButtonPressed)
+    public void SetNextScreen(GUIScreen inNextScreen, bool inBackButtonPressed = false)
     {
         mScreenManager.SetCurrentScreen(inNextScreen, true, inBackButtonPressed);
     }

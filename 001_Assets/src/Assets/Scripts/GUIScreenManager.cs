@@ -301,7 +301,7 @@ public class GUIScreenManager : LevelResetComponent
 		SetCurrentScreen(loadingScreen, false, false);
 	}
 
-	public void ActivateLoadingToLevel(int inLoadSceneID, bool inUseAlternativeTexture)
+	public void ActivateLoadingToLevel(int inLoadSceneID, bool inUseAlternativeTexture = false)
 	{
 		loadingScreen.UseAlternativeTexture(inUseAlternativeTexture);
 		loadingScreen.nextScreen = null;

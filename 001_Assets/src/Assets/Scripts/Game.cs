@@ -131,7 +131,7 @@ public class Game : MonoBehaviour
 		}
 	}
 	
-	public void ResetLevel(bool inPlayFlash)
+	public void ResetLevel(bool inPlayFlash = false)
 	{
 		PlayerData.instance.previousLevelNum = PlayerData.instance.GetLevelNumber( PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel() );
 		

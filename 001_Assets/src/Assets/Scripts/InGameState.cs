@@ -773,6 +773,7 @@ public class InGameState : GameStateBase
 				{
 					level.MarkWaveSpawned();
 					nextUpHUD.ShowNextWave(true);
+					HUDWaveCount.instance.Activate();
 				}
 				break;
 			case eInternalState.WaitingForShapePlacement:

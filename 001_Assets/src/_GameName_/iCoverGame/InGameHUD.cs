@@ -116,7 +116,7 @@ public class InGameHUD : GUIScreen
 	{
 		base.Update();
 
-		if(IsActive() && !sIsTransitioning)
+		if(IsActive() && !GUIScreenManager.sIsTransitioning)
 		{
 			Time.timeScale = 1;
 		}

@@ -29,7 +29,7 @@ public class IntroScreen : GUIScreen
 				   || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) 
 				   || Input.GetMouseButtonDown(0))
 				{
-					SetNextScreen(GetGUIScreen(autoNextScreen));
+					SetNextScreen(GUIScreenManager.GetGUIScreen(autoNextScreen));
 				}
 			}
 		}

@@ -1,0 +1,53 @@
+// Stand-in for the U3DXT iOS bridge (TELREVIK.Core): the device is not rebuilt, so IsDevice is false here and
+// the native side is never wired. Built with the game (PenguinPileUp.csproj), beside the bridge classes it serves.
+using System;
+using UnityEngine;
+using TELREVIK.iOS.Native.Internals;
+
+namespace TELREVIK.Core
+{
+	public static class CoreXT
+	{
+		private static bool mIsInitialised = false;
+
+		//! True only when running on an iOS device.
+		public static bool IsDevice
+		{
+			get { return Application.platform == RuntimePlatform.IPhonePlayer; }
+		}
+
+		//! Wires the native object and callback caches once; off the device there is nothing to wire.
+		public static void _Init()
+		{
+			if(mIsInitialised)
+			{
+				return;
+			}
+			mIsInitialised = true;
+			if(IsDevice)
+			{
+				_ObjectCache._Init();
+				_CallbackCache._Init();
+			}
+		}
+	}
+
+	public class TELREVIKException : Exception
+	{
+		public TELREVIKException(string inMessage) : base(inMessage)
+		{
+		}
+	}
+
+	//! Marks a static method the native side calls back.
+	[AttributeUsage(AttributeTargets.Method)]
+	public class MonoPInvokeCallbackAttribute : Attribute
+	{
+		public Type delegateType;
+
+		public MonoPInvokeCallbackAttribute(Type inDelegateType)
+		{
+			delegateType = inDelegateType;
+		}
+	}
+}

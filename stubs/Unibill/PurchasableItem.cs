@@ -1,0 +1,32 @@
+// Stand-in for Unibill's PurchasableItem, PurchaseType and UnibillState: billing is not rebuilt.
+
+//! How an item is bought: again and again, or once for good.
+public enum PurchaseType
+{
+	Consumable,
+	NonConsumable,
+}
+
+//! What Unibiller.onBillerReady reports.
+public enum UnibillState
+{
+	SUCCESS,
+	CRITICAL_ERROR,
+}
+
+//! One item of the store inventory.
+public class PurchasableItem
+{
+	public string Id { get; private set; }
+	public string name { get; private set; }
+	public PurchaseType PurchaseType { get; private set; }
+	public string localizedPriceString { get; private set; }
+
+	public PurchasableItem(string inId, string inName, PurchaseType inType, string inPrice)
+	{
+		Id = inId;
+		name = inName;
+		PurchaseType = inType;
+		localizedPriceString = inPrice;
+	}
+}
