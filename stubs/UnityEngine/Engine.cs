@@ -100,6 +100,8 @@ namespace UnityEngine
 			Input.Reset();
 			Application.Reset();
 			Physics.Reset();
+			Random.Reset();
+			Social.Reset();
 		}
 
 		//! @brief One frame of 1/60 s: input, Awake and Start for new scripts, FixedUpdate with the physics steps,

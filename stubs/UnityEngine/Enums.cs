@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		S = 115,
 	}
@@ -19,10 +18,8 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
 		LinuxPlayer = 13,

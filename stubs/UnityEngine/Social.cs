@@ -19,19 +19,19 @@ namespace UnityEngine.SocialPlatforms
 		bool underage { get; }
 	}
 
-	//! @brief The player on this machine, named as Unity's own local platform names it.
+	//! @brief The player on this machine: a local user, signed in without a server.
 	public class LocalUser : ILocalUser
 	{
 		private bool mAuthenticated = false;
 
 		public string userName
 		{
-			get { return "Lerpz"; }
+			get { return "Local Player"; }
 		}
 
 		public string id
 		{
-			get { return "0"; }
+			get { return "local"; }
 		}
 
 		public bool underage
