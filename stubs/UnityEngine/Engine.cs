@@ -431,12 +431,8 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour tScript in SceneScripts())
 			{
-				if (IsRunning(tScript) && !tScript.mStarted)
-				{
-					tScript.mStarted = true;
-					Send(tScript, "Start", null);
-				}
-				if (IsRunning(tScript))
+				// a script that began running during this frame starts, and updates, on the next one
+				if (IsRunning(tScript) && tScript.mStarted)
 				{
 					Send(tScript, inMessage, null);
 				}
