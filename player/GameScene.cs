@@ -73,8 +73,11 @@ namespace PenguinPlayer
 		//! skip level, failed, loading, dialog box.
 		private static void BuildHUD()
 		{
+			// the results screen comes before the HUD in the scene, so it starts before the HUD hides its screens
+			ResultsScreen tResults = Build.Screen<ResultsScreen>("ResultsScreen", null);
 			GameObject tHUDObject = Build.Make("HUD", null);
 			HUD tHUD = tHUDObject.AddComponent<HUD>();
+			tResults.transform.parent = tHUDObject.transform;
 
 			LoadingScreen tLoading = Build.Screen<LoadingScreen>("LoadingScreen", tHUDObject);
 			IntroScreen tIntro = Build.Screen<IntroScreen>("IntroScreen", tHUDObject);
@@ -83,7 +86,6 @@ namespace PenguinPlayer
 			InGameHUD tInGame = Build.Screen<InGameHUD>("InGameHUD", tHUDObject);
 			PauseMenu tPause = Build.Screen<PauseMenu>("PauseMenu", tHUDObject);
 			OptionsScreen tOptions = Build.Screen<OptionsScreen>("OptionsScreen", tHUDObject);
-			ResultsScreen tResults = Build.Screen<ResultsScreen>("ResultsScreen", tHUDObject);
 			FishUpdateScreen tFishUpdate = Build.Screen<FishUpdateScreen>("FishUpdateScreen", tHUDObject);
 			SkipLevelScreen tSkip = Build.Screen<SkipLevelScreen>("SkipLevelScreen", tHUDObject);
 			GUIScreen tFailed = Build.Screen<GUIScreen>("FailedScreen", tHUDObject);
