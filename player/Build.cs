@@ -22,7 +22,7 @@ namespace PenguinPlayer
 
 		//! @brief Types of which a scene holds one, made where the first field of that type asks for it.
 		private static Type[] sSharedTypes = { typeof(FishCounter), typeof(NextUpHUD), typeof(HUDWaveCount),
-			typeof(BubbleTimer), typeof(SpawnPointManager), typeof(Countdown), typeof(TargetFish) };
+			typeof(SpawnPointManager) };
 
 		//! @brief Starts a new scene: nothing is shared yet.
 		public static void BeginScene()

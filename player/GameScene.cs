@@ -62,7 +62,7 @@ namespace PenguinPlayer
 			tInGameState.bubbleSmallPrefab = Engine.GetPrefab("Prefabs/BubbleSmall");
 
 			foreach (Component tComponent in new Component[] { tLevel, tGame, tStates, tIntroState, tInGameState, tResultState, tSkipState,
-				tSpawnArea, tInGameState.lowerLineFish, tInGameState.higherLineFish, tInGameState.targetFish, tInGameState.countdown })
+				tInGameState.lowerLineFish, tInGameState.higherLineFish, tInGameState.targetFish, tInGameState.countdown })
 			{
 				Build.Fill(tComponent);
 			}

@@ -12,12 +12,9 @@ namespace PenguinPlayer
 	{
 		private static int sFramesPerSecond = 60;
 
-		//! @brief Starts the game afresh: the scenes and prefabs registered, scene 0 loaded.
+		//! @brief Starts the game: the scenes and prefabs registered, scene 0 loaded (a test resets the engine first).
 		public static void Boot()
 		{
-			Engine.Reset();
-			Unibiller.Reset();
-			NerdFlurry.Reset();
 			Engine.RegisterScene(0, "InitialLoad2D", FrontendScene.BuildInitialLoad);
 			Engine.RegisterScene(1, "Frontend2D", FrontendScene.BuildFrontend);
 			Engine.RegisterScene(2, "Game2D", GameScene.BuildGame);

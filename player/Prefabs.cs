@@ -100,7 +100,7 @@ namespace PenguinPlayer
 		private static GameObject Egg()
 		{
 			GameObject tEgg = Body("BalanceEgg", 60.0f, 80.0f);
-			Build.Fill(tEgg.AddComponent<BalanceEgg>());
+			tEgg.AddComponent<BalanceEgg>();
 			return tEgg;
 		}
 
@@ -162,7 +162,7 @@ namespace PenguinPlayer
 			GameObject tObject = Build.Make("FishButton", null);
 			tObject.transform.position = new Vector3(0.0f, 0.0f, 40.0f);
 			Build.Box(tObject, 60.0f, 20.0f);
-			Build.Fill(tObject.AddComponent<global::FishButton>());
+			tObject.AddComponent<global::FishButton>();
 			return tObject;
 		}
 

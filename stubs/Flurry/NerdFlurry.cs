@@ -10,7 +10,6 @@ public class NerdFlurry
 		public string method;
 		public string name;
 		public Dictionary<string, string> parameters;
-		public bool timed;
 	}
 
 	//! Every call so far, in order (test hook).
@@ -54,7 +53,6 @@ public class NerdFlurry
 		call.method = inMethod;
 		call.name = inName;
 		call.parameters = inParameters;
-		call.timed = inTimed;
 		Calls.Add(call);
 
 		string line = "Flurry: " + inMethod;

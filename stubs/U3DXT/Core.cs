@@ -8,27 +8,24 @@ namespace TELREVIK.Core
 {
 	public static class CoreXT
 	{
-		private static bool mIsInitialised = false;
-
 		//! True only when running on an iOS device.
 		public static bool IsDevice
 		{
 			get { return Application.platform == RuntimePlatform.IPhonePlayer; }
 		}
 
+		private static bool sIsInitialised = false;
+
 		//! Wires the native object and callback caches once; off the device there is nothing to wire.
 		public static void _Init()
 		{
-			if(mIsInitialised)
+			if(sIsInitialised || !IsDevice)
 			{
 				return;
 			}
-			mIsInitialised = true;
-			if(IsDevice)
-			{
-				_ObjectCache._Init();
-				_CallbackCache._Init();
-			}
+			sIsInitialised = true;
+			_ObjectCache._Init();
+			_CallbackCache._Init();
 		}
 	}
 
@@ -43,11 +40,8 @@ namespace TELREVIK.Core
 	[AttributeUsage(AttributeTargets.Method)]
 	public class MonoPInvokeCallbackAttribute : Attribute
 	{
-		public Type delegateType;
-
 		public MonoPInvokeCallbackAttribute(Type inDelegateType)
 		{
-			delegateType = inDelegateType;
 		}
 	}
 }

@@ -1,20 +1,19 @@
 // Stand-in for the U3DXT iOS bridge's _Serializer: values to JSON text and back, as the bridge hands them to the
 // device. Plain values stay plain JSON (arrays come back as object[], dictionaries as Dictionary<object, object>);
-// structs (Vector2, Rect, Size, NSRange, Matrix4x4, ...) keep their type and public fields; native objects keep their uuid.
+// structs (Vector2, Rect, Size, NSRange, Matrix4x4, ...) keep their type and public fields. Native objects cannot be
+// made off the device, so none is ever passed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using TELREVIK.Core;
 using TELREVIK.Utils;
-using TELREVIK.iOS.Native.Foundation;
 
 namespace TELREVIK.iOS.Native.Internals
 {
 	public static class _Serializer
 	{
 		private const string kStructKey = "__struct";
-		private const string kObjectKey = "__object";
 
 		public static string _Serialize(object inValue)
 		{
@@ -41,14 +40,6 @@ namespace TELREVIK.iOS.Native.Internals
 			if(inValue is Enum)
 			{
 				return Convert.ToInt64(inValue);
-			}
-			_IosBaseClass nativeObject = inValue as _IosBaseClass;
-			if(nativeObject != null)
-			{
-				Dictionary<string, object> reference = new Dictionary<string, object>();
-				reference[kObjectKey] = nativeObject.Uuid;
-				reference["class"] = nativeObject._className;
-				return reference;
 			}
 			if(inValue is IDictionary)
 			{
@@ -99,10 +90,6 @@ namespace TELREVIK.iOS.Native.Internals
 			{
 				return inValue;
 			}
-			if(dict.ContainsKey(kObjectKey))
-			{
-				return _ObjectCache._Create(FindNativeClass(dict["class"] as string), dict[kObjectKey] as string);
-			}
 			if(dict.ContainsKey(kStructKey))
 			{
 				return ToStruct(dict);
@@ -141,19 +128,6 @@ namespace TELREVIK.iOS.Native.Internals
 				}
 			}
 			return value;
-		}
-
-		//! The bridge class of that name, or NSObject for a class the bridge has no type for.
-		private static Type FindNativeClass(string inClassName)
-		{
-			foreach(Type type in typeof(_IosBaseClass).Assembly.GetTypes())
-			{
-				if(type.Name == inClassName && type.IsSubclassOf(typeof(_IosBaseClass)))
-				{
-					return type;
-				}
-			}
-			return typeof(NSObject);
 		}
 	}
 }

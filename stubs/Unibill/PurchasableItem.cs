@@ -1,7 +1,7 @@
 // Stand-in for Unibill's PurchasableItem, PurchaseType and UnibillState: billing is not rebuilt.
 
 //! How an item is bought: again and again, or once for good.
-public enum PurchaseType
+internal enum PurchaseType
 {
 	Consumable,
 	NonConsumable,
@@ -18,14 +18,12 @@ public enum UnibillState
 public class PurchasableItem
 {
 	public string Id { get; private set; }
-	public string name { get; private set; }
-	public PurchaseType PurchaseType { get; private set; }
+	internal PurchaseType PurchaseType { get; private set; }
 	public string localizedPriceString { get; private set; }
 
-	public PurchasableItem(string inId, string inName, PurchaseType inType, string inPrice)
+	internal PurchasableItem(string inId, PurchaseType inType, string inPrice)
 	{
 		Id = inId;
-		name = inName;
 		PurchaseType = inType;
 		localizedPriceString = inPrice;
 	}

@@ -31,7 +31,7 @@ public static class Unibiller
 				{
 					string id = item.GetProperty("id").GetString();
 					PurchaseType type = (PurchaseType)Enum.Parse(typeof(PurchaseType), item.GetProperty("type").GetString());
-					mItems[id] = new PurchasableItem(id, item.GetProperty("name").GetString(), type, item.GetProperty("price").GetString());
+					mItems[id] = new PurchasableItem(id, type, item.GetProperty("price").GetString());
 				}
 			}
 			state = UnibillState.SUCCESS;
@@ -71,7 +71,7 @@ public static class Unibiller
 			return;
 		}
 		mPendingPurchase = item;
-		Debug.Log("Unibill: purchase of " + item.name + " (" + item.localizedPriceString + ") waits for the store");
+		Debug.Log("Unibill: purchase of " + item.Id + " (" + item.localizedPriceString + ") waits for the store");
 	}
 
 	//! Gives back every completed non-consumable, then reports the restore done.
@@ -155,7 +155,7 @@ public static class Unibiller
 		mPendingPurchase = null;
 		if(item != null)
 		{
-			Debug.Log("Unibill: purchase of " + item.name + " answered");
+			Debug.Log("Unibill: purchase of " + item.Id + " answered");
 		}
 		return item;
 	}

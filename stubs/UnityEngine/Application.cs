@@ -40,14 +40,19 @@ namespace UnityEngine
 			}
 		}
 
-		//! @brief The language named by the environment variable PENGUIN_LANGUAGE, English when unset or unknown.
+		//! @brief The language named by the environment variable PENGUIN_LANGUAGE: English when unset, Unknown for a
+		//! language the game has no text for.
 		public static SystemLanguage systemLanguage
 		{
 			get
 			{
 				SystemLanguage tLanguage;
 				string tName = Environment.GetEnvironmentVariable("PENGUIN_LANGUAGE");
-				return Enum.TryParse(tName, true, out tLanguage) ? tLanguage : SystemLanguage.English;
+				if (string.IsNullOrEmpty(tName))
+				{
+					return SystemLanguage.English;
+				}
+				return Enum.TryParse(tName, true, out tLanguage) ? tLanguage : SystemLanguage.Unknown;
 			}
 		}
 
@@ -70,11 +75,6 @@ namespace UnityEngine
 		public static void LoadLevel(int inIndex)
 		{
 			Engine.QueueLevelLoad(inIndex, null, false);
-		}
-
-		public static void LoadLevel(string inName)
-		{
-			Engine.QueueLevelLoad(-1, inName, false);
 		}
 
 		//! @brief Adds the scene's objects at the end of the frame, keeping the loaded ones.
@@ -115,7 +115,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		private static string[] sTextExtensions = { ".xml", ".json", ".txt", ".bytes" };
+		private static string[] sTextExtensions = { ".xml", ".json" };
 
 		//! @brief A registered prefab (GameObject), or a TextAsset from the Resources folder beside the game.
 		public static Object Load(string inPath, Type inType)

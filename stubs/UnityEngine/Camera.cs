@@ -7,10 +7,10 @@ namespace UnityEngine
 		public Vector3 origin;
 		public Vector3 direction;
 
-		public Ray(Vector3 inOrigin, Vector3 inDirection)
+		internal Ray(Vector3 inOrigin, Vector3 inDirection)
 		{
 			origin = inOrigin;
-			direction = inDirection.normalized;
+			direction = inDirection;
 		}
 	}
 
@@ -42,7 +42,7 @@ namespace UnityEngine
 		public Ray ViewportPointToRay(Vector3 inPosition)
 		{
 			Vector3 tPoint = ScreenToWorldPoint(new Vector3(inPosition.x * Screen.width, inPosition.y * Screen.height, 0.0f));
-			return new Ray(tPoint, Vector3.forward);
+			return new Ray(tPoint, new Vector3(0.0f, 0.0f, 1.0f));
 		}
 
 		//! @brief The world point under that screen pixel, inPosition.z in front of the camera.

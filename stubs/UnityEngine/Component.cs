@@ -34,11 +34,6 @@ namespace UnityEngine
 			get { return mGameObject.renderer; }
 		}
 
-		public AudioSource audio
-		{
-			get { return mGameObject.audio; }
-		}
-
 		//! @brief The name of the component's GameObject.
 		public override string name
 		{
@@ -49,16 +44,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return mGameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type inType)
-		{
-			return mGameObject.GetComponent(inType);
-		}
-
-		public Component GetComponent(string inType)
-		{
-			return mGameObject.GetComponent(inType);
 		}
 	}
 
@@ -85,12 +70,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
 	//! @brief A running coroutine; yielding it waits until it ends.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour mOwner;
 		internal IEnumerator mRoutine;
@@ -108,7 +89,7 @@ namespace UnityEngine
 	}
 
 	//! @brief Yielded by a coroutine: waits that many seconds of game time (scaled by Time.timeScale).
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float mSeconds;
 
@@ -145,12 +126,6 @@ namespace UnityEngine
 			set { mLocalPosition = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return mLocalRotation; }
-			set { mLocalRotation = value; }
-		}
-
 		public Vector3 localScale
 		{
 			get { return mLocalScale; }
@@ -170,7 +145,7 @@ namespace UnityEngine
 		}
 
 		//! @brief The world scale (parents' scales times this one; rotation's skew is not kept).
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); }
 		}
@@ -207,44 +182,15 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 		}
 
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-		}
-
-		public int childCount
-		{
-			get { return mChildren.Count; }
-		}
-
 		public int GetChildCount()
 		{
 			return mChildren.Count;
 		}
 
-		public Transform GetChild(int inIndex)
-		{
-			return mChildren[inIndex];
-		}
-
-		//! @brief The child of that name, or the descendant at that path ("Child/Grandchild"); null when none.
+		//! @brief The child of that name, or null.
 		public Transform Find(string inName)
 		{
-			Transform tFound = this;
-			foreach (string tName in inName.Split('/'))
-			{
-				tFound = tFound.mChildren.Find(t => t.name == tName);
-				if (tFound == null)
-				{
-					return null;
-				}
-			}
-			return tFound;
+			return mChildren.Find(t => t.name == inName);
 		}
 
 		public Transform FindChild(string inName)
@@ -257,13 +203,13 @@ namespace UnityEngine
 			return mChildren.ToArray().GetEnumerator();
 		}
 
-		public Vector3 TransformPoint(Vector3 inPoint)
+		internal Vector3 TransformPoint(Vector3 inPoint)
 		{
 			Vector3 tPoint = mLocalPosition + mLocalRotation * Vector3.Scale(mLocalScale, inPoint);
 			return mParent == null ? tPoint : mParent.TransformPoint(tPoint);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 inPoint)
+		internal Vector3 InverseTransformPoint(Vector3 inPoint)
 		{
 			Vector3 tPoint = mParent == null ? inPoint : mParent.InverseTransformPoint(inPoint);
 			return Vector3.Scale(Invert(mLocalScale), Quaternion.Inverse(mLocalRotation) * (tPoint - mLocalPosition));

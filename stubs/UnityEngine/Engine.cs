@@ -104,13 +104,12 @@ namespace UnityEngine
 			Social.Reset();
 		}
 
-		//! @brief One frame of 1/60 s: input, Awake and Start for new scripts, FixedUpdate with the physics steps,
+		//! @brief One frame of 1/60 s: input, Start for new scripts, FixedUpdate with the physics steps,
 		//! Update, coroutines, destruction, then any scene load.
 		public static void Frame()
 		{
 			Time.Advance();
 			Input.NextFrame();
-			AwakeObjects(new List<GameObject>(sSceneObjects));
 
 			bool tStarted = true;
 			while (tStarted)
@@ -425,8 +424,7 @@ namespace UnityEngine
 			}
 		}
 
-		//! @brief Sends Update or FixedUpdate to the enabled scripts of active objects, with Start first for a script
-		//! that has not started.
+		//! @brief Sends Update or FixedUpdate to the started, enabled scripts of active objects.
 		private static void SendFrameMessage(string inMessage)
 		{
 			foreach (MonoBehaviour tScript in SceneScripts())

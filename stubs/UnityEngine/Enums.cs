@@ -1,88 +1,43 @@
-// Stand-in for UnityEngine's enums (KeyCode, TouchPhase, RuntimePlatform, SystemLanguage, RigidbodyConstraints), with Unity 4's values.
+// Stand-in for UnityEngine's enums (KeyCode, TouchPhase, RuntimePlatform, SystemLanguage, RigidbodyConstraints): the
+// values the game names, and those the stand-ins answer with.
 namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		Escape = 27,
-		S = 115,
+		Escape,
 	}
 
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
 		Ended,
-		Canceled,
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
+		OSXPlayer,
+		WindowsPlayer,
+		IPhonePlayer,
+		LinuxPlayer,
 	}
 
-	//! @brief Unity 4's languages in Unity's order (Hugarian is Unity's own spelling).
+	//! @brief The languages the game has text for, and Unknown for any other.
 	public enum SystemLanguage
 	{
-		Afrikaans,
-		Arabic,
-		Basque,
-		Belarusian,
-		Bulgarian,
-		Catalan,
-		Chinese,
-		Czech,
-		Danish,
-		Dutch,
 		English,
-		Estonian,
-		Faroese,
-		Finnish,
 		French,
 		German,
-		Greek,
-		Hebrew,
-		Hugarian,
-		Icelandic,
-		Indonesian,
 		Italian,
-		Japanese,
-		Korean,
-		Latvian,
-		Lithuanian,
-		Norwegian,
-		Polish,
 		Portuguese,
-		Romanian,
-		Russian,
-		SerboCroatian,
-		Slovak,
-		Slovenian,
 		Spanish,
-		Swedish,
-		Thai,
-		Turkish,
-		Ukrainian,
-		Vietnamese,
 		Unknown,
 	}
 
 	[System.Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126,
+		FreezePositionZ = 1,
+		FreezeRotationX = 2,
+		FreezeRotationY = 4,
 	}
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal bool mIsAsset = false;
 		internal bool mKeepOnLoad = false;
 
-		public string tag = "Untagged";
+		public string tag = "";
 		public int layer = 0;
 
 		public GameObject(string inName)
@@ -168,31 +168,17 @@ namespace UnityEngine
 			return tType;
 		}
 
-		//! @brief The active object of that name, or at the end of that path ("Parent/Child", "/Root/Child").
+		//! @brief The active object of that name.
 		public static GameObject Find(string inName)
 		{
-			string[] tPath = inName.Split('/');
 			foreach (GameObject tObject in Engine.SceneObjects)
 			{
-				if (tObject.activeInHierarchy && tObject.IsAtPath(tPath, tPath.Length - 1))
+				if (tObject.activeInHierarchy && tObject.name == inName)
 				{
 					return tObject;
 				}
 			}
 			return null;
-		}
-
-		private bool IsAtPath(string[] inPath, int inIndex)
-		{
-			if (name != inPath[inIndex])
-			{
-				return false;
-			}
-			if (inIndex == 0 || (inIndex == 1 && inPath[0] == ""))
-			{
-				return inIndex == 0 || mTransform.mParent == null;
-			}
-			return mTransform.mParent != null && mTransform.mParent.gameObject.IsAtPath(inPath, inIndex - 1);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string inTag)

@@ -1,12 +1,12 @@
-// Stand-in for UnityEngine's Input, Touch, Gyroscope and Screen: the start sets the mouse, touches and keys each
-// frame (SetMouse, SetTouches, PressKey); the screen is 768 x 1024 pixels.
+// Stand-in for UnityEngine's Input, Touch, Gyroscope and Screen: the start sets the mouse and keys each frame
+// (SetMouse, PressKey); there is no touch screen; the screen is 768 x 1024 pixels.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -42,7 +42,6 @@ namespace UnityEngine
 		private static bool sMouseHeld = false;
 		private static bool sMouseDown = false;
 		private static bool sMouseUp = false;
-		private static Touch[] sTouches = new Touch[0];
 		private static List<string> sKeysNext = new List<string>();
 		private static List<string> sKeys = new List<string>();
 		private static Gyroscope sGyro = new Gyroscope();
@@ -55,26 +54,21 @@ namespace UnityEngine
 			sMouseHeldNext = inButtonHeld;
 		}
 
-		//! @brief The touches on the screen from the next frame on.
-		public static void SetTouches(Touch[] inTouches)
-		{
-			sTouches = inTouches;
-		}
-
 		//! @brief Presses a key (by Unity's name: "escape", "s") for the next frame only.
 		public static void PressKey(string inName)
 		{
 			sKeysNext.Add(inName);
 		}
 
+		//! @brief No touch screen here: the start plays with the mouse.
 		public static int touchCount
 		{
-			get { return sTouches.Length; }
+			get { return 0; }
 		}
 
 		public static Touch GetTouch(int inIndex)
 		{
-			return sTouches[inIndex];
+			throw new ArgumentOutOfRangeException("inIndex", "No touch " + inIndex + ": there is no touch screen");
 		}
 
 		public static Vector3 mousePosition
@@ -128,7 +122,6 @@ namespace UnityEngine
 			sMouseHeld = false;
 			sMouseDown = false;
 			sMouseUp = false;
-			sTouches = new Touch[0];
 			sKeysNext.Clear();
 			sKeys.Clear();
 			sGyro = new Gyroscope();

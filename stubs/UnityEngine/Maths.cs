@@ -92,47 +92,30 @@ namespace UnityEngine
 		public float b;
 		public float a;
 
-		public Color(float inR, float inG, float inB, float inA)
+		public Color(float inR, float inG, float inB)
 		{
 			r = inR;
 			g = inG;
 			b = inB;
-			a = inA;
-		}
-
-		public Color(float inR, float inG, float inB) : this(inR, inG, inB, 1.0f)
-		{
+			a = 1.0f;
 		}
 
 		public static Color white
 		{
-			get { return new Color(1.0f, 1.0f, 1.0f, 1.0f); }
+			get { return new Color(1.0f, 1.0f, 1.0f); }
 		}
 	}
 
-	//! @brief A pixel of bytes, laid out as the native texture calls expect.
+	//! @brief A pixel; no file reads its channels.
 	public struct Color32
 	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
 	}
 
 	public struct Rect
 	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
 	}
 
-	//! @brief A 4x4 matrix held as its sixteen values (row, column).
 	public struct Matrix4x4
 	{
-		public float m00, m01, m02, m03;
-		public float m10, m11, m12, m13;
-		public float m20, m21, m22, m23;
-		public float m30, m31, m32, m33;
 	}
 }

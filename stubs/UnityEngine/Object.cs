@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Object: names, "a destroyed object equals null", Instantiate with Unity's clone rules,
 // Destroy at frame end, and the searches over the active objects of the scene.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -135,8 +134,8 @@ namespace UnityEngine
 			return tFields;
 		}
 
-		//! @brief The value for a clone's field: the copy of an object inside the original, new arrays and lists
-		//! holding such copies, anything else as it is.
+		//! @brief The value for a clone's field: the copy of an object inside the original, a new array holding such
+		//! copies, anything else as it is.
 		private static object Remap(object inValue, Dictionary<Object, Object> inCopies)
 		{
 			Object tObject;
@@ -154,15 +153,6 @@ namespace UnityEngine
 					tNewArray.SetValue(Remap(tArray.GetValue(i), inCopies), i);
 				}
 				return tNewArray;
-			}
-			if (inValue is IList && inValue.GetType().IsGenericType && inValue.GetType().GetGenericTypeDefinition() == typeof(List<>))
-			{
-				IList tNewList = (IList)Activator.CreateInstance(inValue.GetType());
-				foreach (object tItem in (IList)inValue)
-				{
-					tNewList.Add(Remap(tItem, inCopies));
-				}
-				return tNewList;
 			}
 			return inValue;
 		}
@@ -184,7 +174,7 @@ namespace UnityEngine
 			return tFound.Length > 0 ? tFound[0] : null;
 		}
 
-		//! @brief The objects of type inType on the active objects of the scene, as an array of that type.
+		//! @brief The components of type inType on the active objects of the scene, as an array of that type.
 		public static Object[] FindObjectsOfType(Type inType)
 		{
 			List<Object> tFound = new List<Object>();
@@ -192,10 +182,6 @@ namespace UnityEngine
 			{
 				if (tObject.activeInHierarchy)
 				{
-					if (inType.IsInstanceOfType(tObject))
-					{
-						tFound.Add(tObject);
-					}
 					foreach (Component tComponent in tObject.mComponents)
 					{
 						if (inType.IsInstanceOfType(tComponent))

@@ -12,18 +12,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 extents;
 
-		public Bounds(Vector3 inCenter, Vector3 inSize)
-		{
-			center = inCenter;
-			extents = inSize * 0.5f;
-		}
-
-		public Vector3 size
-		{
-			get { return extents * 2.0f; }
-		}
-
-		public Vector3 min
+		internal Vector3 min
 		{
 			get { return center - extents; }
 		}
@@ -89,7 +78,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
 		//! @brief The world box around the collider's box (size times the object's scale, turned by its rotation).
@@ -103,7 +91,7 @@ namespace UnityEngine
 				Vector3 tY = tRotation * new Vector3(0.0f, tHalf.y, 0.0f);
 				Vector3 tZ = tRotation * new Vector3(0.0f, 0.0f, tHalf.z);
 				Bounds tBounds = new Bounds();
-				tBounds.center = transform.TransformPoint(center);
+				tBounds.center = transform.position;
 				tBounds.extents = new Vector3(
 					Math.Abs(tX.x) + Math.Abs(tY.x) + Math.Abs(tZ.x),
 					Math.Abs(tX.y) + Math.Abs(tY.y) + Math.Abs(tZ.y),
@@ -125,7 +113,7 @@ namespace UnityEngine
 		public bool isKinematic = false;
 		public bool useGravity = true;
 		public bool freezeRotation = false;
-		public RigidbodyConstraints constraints = RigidbodyConstraints.None;
+		public RigidbodyConstraints constraints;
 
 		//! @brief A force in the body's own axes, applied over the next physics step.
 		public void AddRelativeForce(Vector3 inForce)
@@ -143,34 +131,20 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	//! @brief What a collision message says about the other collider.
 	public class Collision
 	{
-		public Collider collider;
-		public Rigidbody rigidbody;
+		//! @brief The other body's object, or the other collider's when it has no body.
+		public GameObject gameObject;
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
-
-		//! @brief The other body's object, or the other collider's when it has no body.
-		public GameObject gameObject
-		{
-			get { return rigidbody ? rigidbody.gameObject : collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return gameObject.transform; }
-		}
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -201,7 +175,7 @@ namespace UnityEngine
 					Slab(inRay.origin.y, inRay.direction.y, tBounds.min.y, tBounds.max.y, ref tNear, ref tFar) &&
 					Slab(inRay.origin.z, inRay.direction.z, tBounds.min.z, tBounds.max.z, ref tNear, ref tFar))
 				{
-					tHits.Add(new RaycastHit { collider = tCollider, point = inRay.origin + inRay.direction * tNear, distance = tNear });
+					tHits.Add(new RaycastHit { collider = tCollider });
 				}
 			}
 			return tHits.ToArray();
@@ -328,14 +302,6 @@ namespace UnityEngine
 			inBody.angularVelocity += inBody.mTorque * (inDeltaTime / inBody.mass);
 			inBody.mForce = Vector3.zero;
 			inBody.mTorque = Vector3.zero;
-			if ((inBody.constraints & RigidbodyConstraints.FreezePositionX) != 0)
-			{
-				inBody.velocity.x = 0.0f;
-			}
-			if ((inBody.constraints & RigidbodyConstraints.FreezePositionY) != 0)
-			{
-				inBody.velocity.y = 0.0f;
-			}
 			if ((inBody.constraints & RigidbodyConstraints.FreezePositionZ) != 0)
 			{
 				inBody.velocity.z = 0.0f;
@@ -411,16 +377,13 @@ namespace UnityEngine
 				return;
 			}
 			Rigidbody tSelfBody = inSelf.AttachedBody();
+			Rigidbody tOtherBody = inOther.AttachedBody();
 			Collision tCollision = new Collision();
-			tCollision.collider = inOther;
-			tCollision.rigidbody = inOther.AttachedBody();
+			tCollision.gameObject = tOtherBody ? tOtherBody.gameObject : inOther.gameObject;
 			tCollision.relativeVelocity = (tSelfBody ? tSelfBody.mStepVelocity : Vector3.zero) -
-				(tCollision.rigidbody ? tCollision.rigidbody.mStepVelocity : Vector3.zero);
-			tCollision.contacts = new ContactPoint[0];
-			if (inMessage != "OnCollisionExit")
-			{
-				tCollision.contacts = new ContactPoint[] { ContactBetween(inSelf.bounds, inOther.bounds) };
-			}
+				(tOtherBody ? tOtherBody.mStepVelocity : Vector3.zero);
+			tCollision.contacts = inMessage == "OnCollisionExit" ? new ContactPoint[0] :
+				new ContactPoint[] { ContactBetween(inSelf.bounds, inOther.bounds) };
 
 			List<GameObject> tReceivers = new List<GameObject> { inSelf.gameObject };
 			if (tSelfBody && tSelfBody.gameObject != inSelf.gameObject)
@@ -440,17 +403,13 @@ namespace UnityEngine
 			}
 		}
 
-		//! @brief The middle of where the boxes meet, with the normal pointing from the other box to this one.
+		//! @brief The middle of where the boxes meet.
 		private static ContactPoint ContactBetween(Bounds inSelf, Bounds inOther)
 		{
 			Vector3 tLow = new Vector3(Math.Max(inSelf.min.x, inOther.min.x), Math.Max(inSelf.min.y, inOther.min.y), Math.Max(inSelf.min.z, inOther.min.z));
 			Vector3 tHigh = new Vector3(Math.Min(inSelf.max.x, inOther.max.x), Math.Min(inSelf.max.y, inOther.max.y), Math.Min(inSelf.max.z, inOther.max.z));
 			ContactPoint tContact = new ContactPoint();
 			tContact.point = (tLow + tHigh) * 0.5f;
-			bool tAlongY = tHigh.y - tLow.y <= tHigh.x - tLow.x;
-			tContact.normal = tAlongY ?
-				(inSelf.center.y < inOther.center.y ? Vector3.down : Vector3.up) :
-				(inSelf.center.x < inOther.center.x ? -Vector3.right : Vector3.right);
 			return tContact;
 		}
 

@@ -20,7 +20,7 @@ namespace UnityEngine.SocialPlatforms
 	}
 
 	//! @brief The player on this machine: a local user, signed in without a server.
-	public class LocalUser : ILocalUser
+	internal class LocalUser : ILocalUser
 	{
 		private bool mAuthenticated = false;
 

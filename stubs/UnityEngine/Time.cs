@@ -7,7 +7,7 @@ namespace UnityEngine
 
 		internal static int sFrameCount = 0;
 		internal static double sTime = 0.0;
-		internal static double sRealTime = 0.0;
+		private static double sRealTime = 0.0;
 		private static float sDeltaTime = 0.0f;
 
 		public static float timeScale = 1.0f;

@@ -23,11 +23,6 @@ namespace UnityEngine
 		{
 			return new Vector3(inVector.x, inVector.y, 0.0f);
 		}
-
-		public static implicit operator Vector2(Vector3 inVector)
-		{
-			return new Vector2(inVector.x, inVector.y);
-		}
 	}
 
 	public struct Vector3
@@ -48,7 +43,6 @@ namespace UnityEngine
 		public static Vector3 up { get { return new Vector3(0.0f, 1.0f, 0.0f); } }
 		public static Vector3 down { get { return new Vector3(0.0f, -1.0f, 0.0f); } }
 		public static Vector3 right { get { return new Vector3(1.0f, 0.0f, 0.0f); } }
-		public static Vector3 forward { get { return new Vector3(0.0f, 0.0f, 1.0f); } }
 
 		public float sqrMagnitude
 		{
@@ -81,7 +75,7 @@ namespace UnityEngine
 			return inFrom + (inTo - inFrom) * inT;
 		}
 
-		public static float Dot(Vector3 inA, Vector3 inB)
+		private static float Dot(Vector3 inA, Vector3 inB)
 		{
 			return inA.x * inB.x + inA.y * inB.y + inA.z * inB.z;
 		}
@@ -93,7 +87,7 @@ namespace UnityEngine
 			return MathF.Acos(tDot) * 180.0f / MathF.PI;
 		}
 
-		public static Vector3 Scale(Vector3 inA, Vector3 inB)
+		internal static Vector3 Scale(Vector3 inA, Vector3 inB)
 		{
 			return new Vector3(inA.x * inB.x, inA.y * inB.y, inA.z * inB.z);
 		}
@@ -108,19 +102,9 @@ namespace UnityEngine
 			return new Vector3(inA.x - inB.x, inA.y - inB.y, inA.z - inB.z);
 		}
 
-		public static Vector3 operator -(Vector3 inA)
-		{
-			return new Vector3(-inA.x, -inA.y, -inA.z);
-		}
-
 		public static Vector3 operator *(Vector3 inA, float inScale)
 		{
 			return new Vector3(inA.x * inScale, inA.y * inScale, inA.z * inScale);
-		}
-
-		public static Vector3 operator *(float inScale, Vector3 inA)
-		{
-			return inA * inScale;
 		}
 
 		public static Vector3 operator /(Vector3 inA, float inDivisor)
@@ -136,7 +120,7 @@ namespace UnityEngine
 		public float z;
 		public float w;
 
-		public Quaternion(float inX, float inY, float inZ, float inW)
+		internal Quaternion(float inX, float inY, float inZ, float inW)
 		{
 			x = inX;
 			y = inY;
@@ -144,7 +128,7 @@ namespace UnityEngine
 			w = inW;
 		}
 
-		public static Quaternion identity
+		internal static Quaternion identity
 		{
 			get { return new Quaternion(0.0f, 0.0f, 0.0f, 1.0f); }
 		}
@@ -178,7 +162,7 @@ namespace UnityEngine
 			return new Quaternion(tResult.x / tLength, tResult.y / tLength, tResult.z / tLength, tResult.w / tLength);
 		}
 
-		public static Quaternion Inverse(Quaternion inRotation)
+		internal static Quaternion Inverse(Quaternion inRotation)
 		{
 			return new Quaternion(-inRotation.x, -inRotation.y, -inRotation.z, inRotation.w);
 		}

@@ -8,22 +8,10 @@ public class SpawnPointManager : MonoBehaviour
 	public float higherOffset = 200.0f;
 
 	private float mSpawnAreaHeight;
-	private float mMoveStartHeight;
-	private float mTargetHeight;
-	private Tween mTween;
 
 	void Awake()
 	{
-		mTween = Tween.Create(Tween.IgnoreTimeScale.False);
-		mMoveStartHeight = transform.position.y;
-		mTargetHeight = mMoveStartHeight;
 		HideSpawnArea();
-	}
-
-	void Update()
-	{
-		float tHeight = Mathf.Lerp(mMoveStartHeight, mTargetHeight, mTween.GetValue());
-		transform.position = new Vector3(transform.position.x, tHeight, transform.position.z);
 	}
 
 	public void SetSpawnAreaHeight(float inHeight)
@@ -54,9 +42,9 @@ public class SpawnPointManager : MonoBehaviour
 
 	private void MoveTo(float inHeight)
 	{
-		mMoveStartHeight = transform.position.y;
-		mTargetHeight = inHeight;
-		mTween.Run(Tween.EaseType.easeInOutQuad, moveDuration);
+		Vector3 tTarget = new Vector3(transform.position.x, inHeight, transform.position.z);
+		StopAllCoroutines();
+		StartCoroutine(GameMaths.MoveToPosition(gameObject, transform.position, tTarget, moveDuration, false));
 	}
 
 	private void EnableRender(GameObject inGameObject, bool inEnable)
