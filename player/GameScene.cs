@@ -73,8 +73,9 @@ namespace PenguinPlayer
 		//! skip level, failed, loading, dialog box.
 		private static void BuildHUD()
 		{
-			// the results screen comes before the HUD in the scene, so it starts before the HUD hides its screens
+			// the results screen and the next-up shapes come before the HUD in the scene, so they start before the HUD hides its screens
 			ResultsScreen tResults = Build.Screen<ResultsScreen>("ResultsScreen", null);
+			NextUpHUD tNextUp = Build.Make<NextUpHUD>("NextUpHUD", null);
 			GameObject tHUDObject = Build.Make("HUD", null);
 			HUD tHUD = tHUDObject.AddComponent<HUD>();
 			tResults.transform.parent = tHUDObject.transform;
@@ -124,8 +125,8 @@ namespace PenguinPlayer
 			tCounter.levelHeader = Build.Text("LevelHeader", tCounter.gameObject, 0.0f, 0.0f, "Fish").gameObject;
 			tCounter.challengeLevelHeader = Build.Text("ChallengeLevelHeader", tCounter.gameObject, 0.0f, 0.0f, "Challenge fish").gameObject;
 
-			// the next-up shapes stay on the HUD itself, shown from the start (the in-game screen refreshes them on entry)
-			NextUpHUD tNextUp = Build.Make<NextUpHUD>("NextUpHUD", tHUDObject);
+			// the next-up shapes belong to the in-game screen
+			tNextUp.transform.parent = tInGameObject.transform;
 			tNextUp.leftIcon = ShapeIcon("LeftIcon", tNextUp.gameObject, -60.0f);
 			tNextUp.rightIcon = ShapeIcon("RightIcon", tNextUp.gameObject, 60.0f);
 			tNextUp.tutorialText = Build.Text("NextUpText", tNextUp.gameObject, 0.0f, 60.0f, "Next").gameObject;
