@@ -18,13 +18,18 @@ public class HeightLineFish : MonoBehaviour
 	{
 		foreach(ShapeDragComponent tShape in FindObjectsOfType(typeof(ShapeDragComponent)))
 		{
-			if(!tShape.IsBeingDragged() && !tShape.IsOnSpawnPoint() && !tShape.IsFalling() && tShape.GetCollisionCount() > 0 &&
-				tShape.collider.bounds.max.y >= transform.position.y)
+			if(IsRestingInTower(tShape) && tShape.collider.bounds.max.y >= transform.position.y)
 			{
 				return true;
 			}
 		}
 		return false;
+	}
+
+	// A shape that was placed (not dragged, not waiting on a spawn point) and now rests on the tower.
+	public static bool IsRestingInTower(ShapeDragComponent inShape)
+	{
+		return !inShape.IsBeingDragged() && !inShape.IsOnSpawnPoint() && !inShape.IsFalling() && inShape.GetCollisionCount() > 0;
 	}
 
 	public void SetFishAwarded()

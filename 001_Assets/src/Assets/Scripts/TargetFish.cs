@@ -27,7 +27,7 @@ public class TargetFish : MonoBehaviour
 			foreach(ShapeDragComponent tShape in FindObjectsOfType(typeof(ShapeDragComponent)))
 			{
 				Vector3 tFishPoint = new Vector3(transform.position.x, transform.position.y, tShape.transform.position.z);
-				if(!tShape.IsBeingDragged() && !tShape.IsOnSpawnPoint() && !tShape.IsFalling() && tShape.GetCollisionCount() > 0 &&
+				if(HeightLineFish.IsRestingInTower(tShape) &&
 					tShape.collider.bounds.SqrDistance(tFishPoint) <= contactDistance * contactDistance)
 				{
 					return true;
