@@ -58,9 +58,10 @@ namespace PenguinPlayer
 
 		private static GameObject Penguin(string inType)
 		{
-			float tWidth = inType.StartsWith("Rectangle") ? 200.0f : 100.0f;
-			float tHeight = inType.StartsWith("TallRectangle") ? 200.0f : (inType.Contains("Triangle") || inType.Contains("Hexagon") ? 90.0f : 100.0f);
-			GameObject tShape = Body(inType, tWidth, tHeight);
+			// full scale is Large: ShapeResizer scales a Medium penguin to three quarters, 100 (200) wide
+			float tWidth = (inType.StartsWith("Rectangle") ? 200.0f : 100.0f) / 0.75f;
+			float tHeight = (inType.StartsWith("TallRectangle") ? 200.0f : (inType.Contains("Triangle") || inType.Contains("Hexagon") ? 90.0f : 100.0f)) / 0.75f;
+			GameObject tShape = Body(inType, tWidth, tHeight, "Collision");
 			tShape.AddComponent<Uni2DSprite>().spriteTextureName = inType;
 			tShape.AddComponent<ShapeDragComponent>();
 

@@ -64,6 +64,8 @@ namespace PenguinTests
 			Assert.Equal(7, tShapes.Count);
 			Assert.Contains(tShapes, o => o.name.StartsWith("Gold"));
 			Assert.Contains(tShapes, o => o.name.StartsWith("Square") && o.name != "Square(Clone)");
+			ShapeDragComponent tSquare = tShapes.Find(o => o.name.Contains("Square")).GetComponent<ShapeDragComponent>();
+			Assert.Equal(50.0f, HeightLineFish.GetBodyBounds(tSquare).extents.y, 1);
 		}
 
 		[Fact]

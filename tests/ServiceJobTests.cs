@@ -130,7 +130,7 @@ namespace PenguinTests
 			GameObject tShape = WaitingShape().gameObject;
 			Transform tWing = tShape.transform.FindChild("WingLeft");
 			Transform tEye = tShape.transform.FindChild("Face").FindChild("EyeLeft");
-			Assert.Equal(-0.55f * 100.0f * 0.75f, tWing.localPosition.x, 1);
+			Assert.Equal(-0.55f * (100.0f / 0.75f) * 0.75f, tWing.localPosition.x, 1);
 			Vector3 tEyeRest = tEye.localPosition;
 
 			Renderer tBlink = tShape.transform.FindChild("Face").FindChild("Blink").renderer;

@@ -18,7 +18,7 @@ public class HeightLineFish : MonoBehaviour
 	{
 		foreach(ShapeDragComponent tShape in FindObjectsOfType(typeof(ShapeDragComponent)))
 		{
-			if(IsRestingInTower(tShape) && tShape.collider.bounds.max.y >= transform.position.y)
+			if(IsRestingInTower(tShape) && GetBodyBounds(tShape).max.y >= transform.position.y)
 			{
 				return true;
 			}
@@ -30,6 +30,12 @@ public class HeightLineFish : MonoBehaviour
 	public static bool IsRestingInTower(ShapeDragComponent inShape)
 	{
 		return !inShape.IsBeingDragged() && !inShape.IsOnSpawnPoint() && !inShape.IsFalling() && inShape.GetCollisionCount() > 0;
+	}
+
+	// The box of the shape's body: its child Collision, that ShapeResizer sizes.
+	public static Bounds GetBodyBounds(ShapeDragComponent inShape)
+	{
+		return inShape.transform.FindChild("Collision").collider.bounds;
 	}
 
 	public void SetFishAwarded()

@@ -28,7 +28,7 @@ public class TargetFish : MonoBehaviour
 			{
 				Vector3 tFishPoint = new Vector3(transform.position.x, transform.position.y, tShape.transform.position.z);
 				if(HeightLineFish.IsRestingInTower(tShape) &&
-					tShape.collider.bounds.SqrDistance(tFishPoint) <= contactDistance * contactDistance)
+					HeightLineFish.GetBodyBounds(tShape).SqrDistance(tFishPoint) <= contactDistance * contactDistance)
 				{
 					return true;
 				}
