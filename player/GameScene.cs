@@ -105,15 +105,15 @@ namespace PenguinPlayer
 			Build.Button("SkipButton", tInGameObject, 300.0f, 460.0f);
 			tInGame.levelLabelText = Build.Words("LevelLabel", tInGameObject, 0.0f, 400.0f, "Level %s");
 			tInGame.restartTutorialText = Build.Text("RestartTutorialText", tInGameObject, 0.0f, 350.0f, "Tap restart to try again").gameObject;
-			// the fail message stays over the retry screen, until the in-game screen hides it again
-			GameObject tFailMessage = Build.Text("FailMessage", tHUDObject, 0.0f, 0.0f, "Oh no! A penguin fell in the water").gameObject;
+			GameObject tFailMessage = Build.Text("FailMessage", tInGameObject, 0.0f, 0.0f, "Oh no! A penguin fell in the water").gameObject;
 			tFailMessage.SetActive(false);
 			Build.Share("failMessage", tFailMessage);
 			Build.Share("unstableTowerWarningIcon", Build.Text("UnstableTowerWarning", tInGameObject, 0.0f, 300.0f, "The tower is wobbling!"));
 			BubbleTimer tBubbleTimer = Build.Make<BubbleTimer>("BubbleTimer", tInGameObject, 0.0f, 450.0f);
 			tBubbleTimer.timerText = Build.Text("TimerText", tBubbleTimer.gameObject, 0.0f, 0.0f);
 			Build.Share("bubbleTimer", tBubbleTimer);
-			HUDWaveCount tWaveCount = Build.Make<HUDWaveCount>("WaveCountHUD", tInGameObject);
+			// the wave count stays active under the HUD (the game finds it by name), sliding off screen when hidden
+			HUDWaveCount tWaveCount = Build.Make<HUDWaveCount>("WaveCountHUD", tHUDObject);
 			tWaveCount.text = Build.Words("WaveCountText", tWaveCount.gameObject, 0.0f, 0.0f, "%i penguins left");
 			tInGame.unlockedLevelIcon = Build.Text("UnlockedLevelIcon", tInGameObject, 768.0f, 200.0f, "New level unlocked!").gameObject;
 
@@ -160,9 +160,9 @@ namespace PenguinPlayer
 			tHUD.loadingScreen = tLoading;
 			tHUD.transitionStartPos = new Vector2(768.0f, 0.0f);
 			tHUD.transitionEndPos = new Vector2(-768.0f, 0.0f);
-			tHUD.buttonBonusBar = Build.Make("ButtonBonusBar", tHUDObject, 300.0f, 0.0f);
+			tHUD.buttonBonusBar = Build.Make("ButtonBonusBar", tInGameObject, 300.0f, 0.0f);
 			tHUD.buttonBonusBarProgress = Build.Make("ButtonBonusBarProgress", tHUD.buttonBonusBar);
-			tHUD.buttonTutorialText = Build.Text("ButtonTutorialText", tHUDObject, 0.0f, 300.0f, "Hold all the fish buttons down").gameObject;
+			tHUD.buttonTutorialText = Build.Text("ButtonTutorialText", tInGameObject, 0.0f, 300.0f, "Hold all the fish buttons down").gameObject;
 
 			foreach (Component tComponent in new Component[] { tHUD, tCounter, tNextUp, tWaveCount })
 			{
@@ -223,13 +223,13 @@ namespace PenguinPlayer
 
 			inFishUpdate.shelves = Build.Make("Shelves", tObject);
 			inFishUpdate.charactersPackShelf = Build.Make("CharactersPackShelf", inFishUpdate.shelves);
-			inFishUpdate.characterPackButton = Build.Button("BuyAccessoriesPackButton", inFishUpdate.charactersPackShelf).gameObject;
-			inFishUpdate.characterPackPrice = Build.Text("CharacterPackPrice", inFishUpdate.charactersPackShelf, -240.0f, 190.0f).gameObject;
-			inFishUpdate.characterBuyButton = inFishUpdate.characterPackButton;
+			inFishUpdate.characterBuyButton = Build.Make("CharacterBuyButton", inFishUpdate.charactersPackShelf);
+			inFishUpdate.characterPackButton = Build.Button("BuyAccessoriesPackButton", inFishUpdate.characterBuyButton).gameObject;
+			inFishUpdate.characterPackPrice = Build.Text("CharacterPackPrice", inFishUpdate.characterBuyButton, -240.0f, 190.0f).gameObject;
 			inFishUpdate.goldPenguinPackShelf = Build.Make("GoldPenguinPackShelf", inFishUpdate.shelves);
-			inFishUpdate.goldPackButton = Build.Button("BuyGoldPackButton", inFishUpdate.goldPenguinPackShelf).gameObject;
-			inFishUpdate.goldPackPrice = Build.Text("GoldPackPrice", inFishUpdate.goldPenguinPackShelf, -240.0f, 190.0f).gameObject;
-			inFishUpdate.goldPackBuyButton = inFishUpdate.goldPackButton;
+			inFishUpdate.goldPackBuyButton = Build.Make("GoldPackBuyButton", inFishUpdate.goldPenguinPackShelf);
+			inFishUpdate.goldPackButton = Build.Button("BuyGoldPackButton", inFishUpdate.goldPackBuyButton).gameObject;
+			inFishUpdate.goldPackPrice = Build.Text("GoldPackPrice", inFishUpdate.goldPackBuyButton, -240.0f, 190.0f).gameObject;
 			inFishUpdate.fishShelf = Build.Make("FishShelf", inFishUpdate.shelves);
 			GameObject[] tPrices;
 			FrontendScene.FishPacks(inFishUpdate.fishShelf, out inFishUpdate.fishPackButtons, out tPrices);

@@ -82,6 +82,7 @@ namespace PenguinTests
 			Do("tap FacebookButton");
 			Assert.Equal("http://www.facebook.com/penguinpileup", Application.LastOpenedURL);
 
+			PlayerData.instance.SetCurrentZone(1);
 			Do("tap PlayButton", "wait 2");
 			Assert.Equal("Game2D", Application.loadedLevelName);
 			Assert.Equal(1, PlayerData.instance.GetLevelNumber(PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel()));

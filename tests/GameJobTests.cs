@@ -124,7 +124,9 @@ namespace PenguinTests
 			Assert.True(Shown("FailMessage"));
 			Assert.Equal("ResultGameState", State());
 			Assert.True(WaitFor(() => Shown("ScreenFlash"), 2.5f));
-			Wait(0.5f);
+			Wait(0.3f);
+			Assert.True(Shown("ScreenFlash"));
+			Wait(0.2f);
 			Assert.Equal("RetryIntroScreen", Screen());
 			Assert.Equal(0, Find<Level>().GetCurrentWaveCount());
 
@@ -205,6 +207,7 @@ namespace PenguinTests
 			Assert.True(Shown("GreatText") && !Shown("GoodText") && !Shown("ExcellentText"));
 			Assert.True(Shown("SecondFishAward") && !Shown("ThirdFishAward"));
 			Assert.True(Shown("LevelUnlockedText"));
+			Assert.False(Shown("FailMessage"));
 			Assert.Equal(2, PlayerData.instance.GetFishCountForLevel(0, 1));
 
 			Do("tap ContinueButton", "wait 4");

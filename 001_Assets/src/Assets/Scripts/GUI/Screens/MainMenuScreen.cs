@@ -34,6 +34,7 @@ public class MainMenuScreen : GUIScreen
 		{
 			if(PlayerData.instance.GetTotalFishCount() == 0)
 			{			
+				PlayerData.instance.SetCurrentZone(0);
 				PlayerData.instance.SetCurrentLevel(0);
 				mScreenManager.ActivateLoadingToLevel(2, false);		
 			}
