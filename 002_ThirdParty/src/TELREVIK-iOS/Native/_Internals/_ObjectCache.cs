@@ -104,8 +104,12 @@ namespace TELREVIK.iOS.Native.Internals
             {
                 lock(_nativeObjs)
                 {
-                    _deletingUuids.Add(uuid);
-                    _nativeObjs.Remove(uuid);
+                    //  another wrapper of the same native object may still live under this uuid: it keeps the object
+                    if(_Get(uuid) == null)
+                    {
+                        _deletingUuids.Add(uuid);
+                        _nativeObjs.Remove(uuid);
+                    }
                 }
             }
         }

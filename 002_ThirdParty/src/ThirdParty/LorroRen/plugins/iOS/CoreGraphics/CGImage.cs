@@ -46,6 +46,7 @@ namespace TELREVIK.iOS.Native.CoreGraphics
                 return texture;
             }
 
+            UnityEngine.Object.Destroy(texture);
             return null;
         }
 
