@@ -52,6 +52,10 @@ namespace PenguinTests
 			Do("tap ProfilesButton", "wait 1");
 			LocalisedOptionTextComponent tProfileText = GameObject.Find("ProfileAText").GetComponent<LocalisedOptionTextComponent>();
 			Assert.Equal(tProfileText.germanText2, Text("ProfileAText"));
+
+			PlayerData.instance.SetLanguage(LocalisedTextComponent.eLanguage.Portuguese);
+			Engine.Frame();
+			Assert.Equal(tProfileText.portugueseText2, Text("ProfileAText"));
 		}
 
 		[Fact]
@@ -173,6 +177,7 @@ namespace PenguinTests
 			ToMainMenu();
 			Do("tap ShopButton", "wait 1", "tap AddFishButton", "wait 1");
 			Assert.Equal("AddFishScreen", Screen());
+			AddFishScreen tAddFish = Find<AddFishScreen>();
 			Assert.Equal(Unibiller.GetPurchasableItemById("iap_fishpack_medium").localizedPriceString, Text("Fish40Price"));
 
 			Do("tap Buy40FishButton");
@@ -182,6 +187,14 @@ namespace PenguinTests
 			Assert.Equal(40, PlayerData.instance.GetTotalFishCount());
 			Wait(1.0f);
 			Assert.Equal("x 40", Text("FishCountText"));
+			Wait(2.5f);
+			Assert.Equal("ZoneScreen", Screen());
+
+			tAddFish.ShowPurchasedFish(10);
+			Wait(1.0f);
+			Assert.Equal("FishUpdateScreen", Screen());
+			Wait(3.0f);
+			Assert.Equal("ZoneScreen", Screen());
 		}
 
 		[Fact]

@@ -125,6 +125,13 @@ namespace PenguinTests
 			Assert.Equal(0, PlayerData.instance.GetTotalFishCount());
 			Assert.True(PlayerData.instance.IsLevelUnlocked(0, 0));
 			Assert.False(File.Exists(tFile));
+
+			PlayerData.instance.MarkCurrentProfileInUse();
+			Award(3, 0, 0);
+			File.WriteAllBytes(tFile, File.ReadAllBytes(tFile)[..100]);
+			Boot();
+			Assert.Equal(0, PlayerData.instance.GetTotalFishCount());
+			Assert.False(File.Exists(tFile));
 		}
 
 		[Fact]

@@ -95,6 +95,18 @@ namespace PenguinTests
 
 			Application.Quit();
 			Assert.False(NerdFlurry.IsSessionOpen);
+
+			Message(AnalyticsManager.Instance, "OnApplicationFocus", false);
+			Message(AnalyticsManager.Instance, "OnApplicationPause", true);
+			Assert.False(NerdFlurry.IsSessionOpen);
+			Message(AnalyticsManager.Instance, "OnApplicationPause", false);
+			Assert.True(NerdFlurry.IsSessionOpen);
+		}
+
+		//! @brief Sends a message as the phone does when the game loses focus or pauses.
+		private static void Message(MonoBehaviour inScript, string inMessage, bool inValue)
+		{
+			inScript.GetType().GetMethod(inMessage, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(inScript, new object[] { inValue });
 		}
 
 		[Fact]

@@ -148,6 +148,23 @@ namespace UnityEngine
 			return Euler(inAngles.x, inAngles.y, inAngles.z);
 		}
 
+		//! @brief The angles in degrees, 0 to 360, that Euler turns back into this rotation.
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float tX = MathF.Asin(Math.Clamp(2.0f * (w * x - y * z), -1.0f, 1.0f));
+				float tY = MathF.Atan2(2.0f * (w * y + x * z), 1.0f - 2.0f * (x * x + y * y));
+				float tZ = MathF.Atan2(2.0f * (w * z + x * y), 1.0f - 2.0f * (x * x + z * z));
+				return new Vector3(Degrees(tX), Degrees(tY), Degrees(tZ));
+			}
+		}
+
+		private static float Degrees(float inRadians)
+		{
+			return (inRadians * 180.0f / MathF.PI + 360.0f) % 360.0f;
+		}
+
 		//! @brief Blends from inFrom to inTo along the shorter way and normalises the result.
 		public static Quaternion Lerp(Quaternion inFrom, Quaternion inTo, float inT)
 		{

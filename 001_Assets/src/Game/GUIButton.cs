@@ -269,6 +269,7 @@ public class GUIButton : MonoBehaviour
             if(textMesh != null)
             {
                 textMesh.color = inColor;
+                textColourSet = true;
             }
         }
 

@@ -25,6 +25,7 @@ public class FishCounter : LevelResetComponent
     public override void ResetState()
     {
         Start();
+        mbIsAwardingFish = false;
         if (mLastAwardedFish != null) mLastAwardedFish.transform.localScale = Vector3.one;
     }
 
@@ -145,6 +146,8 @@ public class FishCounter : LevelResetComponent
 
     public void AwardBubbleFish()
     {
+        if (mbIsAwardingFish) mLastAwardedFish.transform.localScale = Vector3.one;
+
         mTween.Run(Tween.EaseType.easeInQuart, awardDuration);
 
         mbIsAwardingFish = true;

@@ -236,7 +236,7 @@ public class FishUpdateScreen : GUIScreen
 
                         StartCoroutine(AnimateFishPop());
 
-                        if (fishDelta > 10 || mFishNumber >= Mathf.Abs(fishDelta))
+                        if (fishDelta >= 10 || mFishNumber >= Mathf.Abs(fishDelta))
                         {
                             if (IsInGameScreen() && showShelf) SetState(State.FishGroupSlide);
                             else SetState(State.Finished);
@@ -255,7 +255,8 @@ public class FishUpdateScreen : GUIScreen
                         {
                             shelves.SetActiveRecursively(false);
 
-                            GoToNextLocation();
+                            if (IsInGameScreen()) GoToNextLocation();
+                            else SetState(State.Finished);
                         }
                         else SetState(State.Removing);
                     }

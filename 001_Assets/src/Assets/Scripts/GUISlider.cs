@@ -50,7 +50,7 @@ public class GUISlider : MonoBehaviour
 			else if ( meState == eState.Down )
 			{
 				Vector3 touchPosition = InputManager.Instance.GetWorldTouchPosition();
-				float touchX = touchPosition.x;
+				float touchX = touchPosition.x - gameObject.transform.parent.transform.position.x;
 				
 				if ( touchX < minPosition )
 				{
@@ -90,7 +90,7 @@ public class GUISlider : MonoBehaviour
 	public float GetValue()
 	{
 		float length = maxPosition - minPosition;
-		float pos = transform.position.x - minPosition;
+		float pos = transform.position.x - gameObject.transform.parent.transform.position.x - minPosition;
 		return pos / length;
 	}
 }

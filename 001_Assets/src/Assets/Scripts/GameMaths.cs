@@ -23,7 +23,7 @@ public class GameMaths : MonoBehaviour
 			return(SmoothStep(inTime / (1.0f - inBulgeDuration)) * tBulge);
 		}
 		
-		float tTime = (inTime - (1.0f - inBulgeDuration)) / inBulge;
+		float tTime = (inTime - (1.0f - inBulgeDuration)) / inBulgeDuration;
 		float tValue = 1.0f + ((1.0f - SmoothStep(tTime)) * inBulge);
 		return(tValue);
 	}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Collections;
 using System.Xml;
+using System.Globalization;
 
 
 public class Level : LevelResetComponent
@@ -201,11 +202,11 @@ public class Level : LevelResetComponent
         {
             if ( propertyNode.Name == "X")
             {
-                position.x = float.Parse( propertyNode.InnerText);
+                position.x = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Y")
             {
-                position.y = float.Parse( propertyNode.InnerText);
+                position.y = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
         }
 
@@ -255,11 +256,11 @@ public class Level : LevelResetComponent
         {
             if ( propertyNode.Name == "X")
             {
-                position.x = float.Parse( propertyNode.InnerText);
+                position.x = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Y")
             {
-                position.y = float.Parse( propertyNode.InnerText);
+                position.y = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
         }
 
@@ -279,15 +280,15 @@ public class Level : LevelResetComponent
         {
             if ( propertyNode.Name == "X")
             {
-                position.x = float.Parse( propertyNode.InnerText);
+                position.x = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Y")
             {
-                position.y = float.Parse( propertyNode.InnerText);
+                position.y = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Distance")
             {
-                distance = float.Parse( propertyNode.InnerText);
+                distance = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Direction")
             {
@@ -325,23 +326,23 @@ public class Level : LevelResetComponent
         {
             if ( propertyNode.Name == "X")
             {
-                mTargetFishPosition.x = float.Parse( propertyNode.InnerText);
+                mTargetFishPosition.x = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Y")
             {
-                mTargetFishPosition.y = float.Parse( propertyNode.InnerText);
+                mTargetFishPosition.y = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
         }
     }
 
     private void SetLowerLineFishHeight( XmlNode node)
     {
-        mLowerLineHeight = float.Parse( node.InnerText);
+        mLowerLineHeight = float.Parse( node.InnerText, CultureInfo.InvariantCulture);
     }
 
     private void SetHigherLineFishHeight( XmlNode node)
     {
-        mHigherLineHeight = float.Parse( node.InnerText);
+        mHigherLineHeight = float.Parse( node.InnerText, CultureInfo.InvariantCulture);
     }
 
     private void AddPlatform( XmlNode node)
@@ -357,11 +358,11 @@ public class Level : LevelResetComponent
             }
             else if ( propertyNode.Name == "Position")
             {
-                position = float.Parse( propertyNode.InnerText);
+                position = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Rotation")
             {
-                rotation = float.Parse( propertyNode.InnerText);
+                rotation = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
         }
 
@@ -398,15 +399,15 @@ public class Level : LevelResetComponent
             }
             else if ( propertyNode.Name == "Rotation")
             {
-                data.rotation = float.Parse( propertyNode.InnerText);
+                data.rotation = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "X")
             {
-                data.position.x = float.Parse( propertyNode.InnerText);
+                data.position.x = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Y")
             {
-                data.position.y = float.Parse( propertyNode.InnerText);
+                data.position.y = float.Parse( propertyNode.InnerText, CultureInfo.InvariantCulture);
             }
             else if ( propertyNode.Name == "Character")
             {
@@ -629,7 +630,7 @@ public class Level : LevelResetComponent
         if ( IsBalanceLevel())
         {
             shapeGameObject.transform.position = new Vector3( spawnData.position.x, spawnData.position.y, shapeGameObject.transform.position.z);
-            shapeGameObject.transform.rotation = Quaternion.Euler(shapeGameObject.transform.rotation.x, shapeGameObject.transform.rotation.y, spawnData.rotation);
+            shapeGameObject.transform.rotation = Quaternion.Euler(shapeGameObject.transform.rotation.eulerAngles.x, shapeGameObject.transform.rotation.eulerAngles.y, spawnData.rotation);
         }
         else
         {
@@ -809,7 +810,7 @@ public class Level : LevelResetComponent
             GameObject platform = Instantiate( platformData.prefab) as GameObject;
             platform.AddComponent( typeof( GameplayEntity));
             platform.transform.position = new Vector3(platformData.position, platform.transform.position.y, platform.transform.position.z);
-            platform.transform.rotation = Quaternion.Euler(platform.transform.rotation.x, platform.transform.rotation.y, platformData.rotation);
+            platform.transform.rotation = Quaternion.Euler(platform.transform.rotation.eulerAngles.x, platform.transform.rotation.eulerAngles.y, platformData.rotation);
         }
     }
     

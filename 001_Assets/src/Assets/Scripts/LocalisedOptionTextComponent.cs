@@ -16,6 +16,8 @@ public class LocalisedOptionTextComponent : MonoBehaviour
     public string   germanText2     = "German2";
     public string   spanishText1    = "Spanish1";
     public string   spanishText2    = "Spanish2";
+    public string   portugueseText1 = "Portuguese1";
+    public string   portugueseText2 = "Portuguese2";
     
     public int      activeOption    = 1;
     
@@ -70,6 +72,7 @@ public class LocalisedOptionTextComponent : MonoBehaviour
             case LocalisedTextComponent.eLanguage.Italian : return activeOption == 1 ? italianText1 : italianText2;
             case LocalisedTextComponent.eLanguage.German : return activeOption == 1 ? germanText1 : germanText2;
             case LocalisedTextComponent.eLanguage.Spanish : return activeOption == 1 ? spanishText1 : spanishText2;
+            case LocalisedTextComponent.eLanguage.Portuguese : return activeOption == 1 ? portugueseText1 : portugueseText2;
             default : return "NO_LANGUAGE_SET";
         }
     }

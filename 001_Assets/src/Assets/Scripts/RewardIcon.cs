@@ -74,7 +74,7 @@ public class RewardIcon : LevelResetComponent
 
         if (mState != eState.Hidden)
         {
-            float yMovement = travelDistance * (Time.smoothDeltaTime / (scaleDuration + displayDuration));
+            float yMovement = travelDistance * (Time.smoothDeltaTime / GetDuration());
             transform.position = new Vector3(transform.position.x, 
                                              transform.position.y + yMovement, 
                                              transform.position.z);

@@ -167,11 +167,11 @@ public class NextUpHUD : LevelResetComponent
 			{
 				if(i == 0)
 				{
-					leftIcon.gameObject.SetActiveRecursively(false);
+					rightIcon.gameObject.SetActiveRecursively(false);
 				}
 				else
 				{
-					rightIcon.gameObject.SetActiveRecursively(false);
+					leftIcon.gameObject.SetActiveRecursively(false);
 				}
 			}
 		}

@@ -38,7 +38,7 @@ public class AnalyticsManager : MonoBehaviour
 			
             nerdFlurry.EndSession();	
         }
-        else
+        else if(!paused)
             Init ();
 	}
 	

@@ -255,7 +255,11 @@ public class ShapeDragComponent : GameplayEntity
 		
 		foreach (Transform child in inGameObject.transform)
       	{
-			return GetPhysicsMaterial( child.gameObject );
+			PhysicMaterial tMaterial = GetPhysicsMaterial( child.gameObject );
+			if( tMaterial != null )
+			{
+				return tMaterial;
+			}
       	}
 		
 		return null;
@@ -342,7 +346,7 @@ public class ShapeDragComponent : GameplayEntity
 					
 					// Limit movement speed.
 					// If the object is colliding with another, then limit it again.
-					if( mCollisionCount > 0 )
+					if( mCollisionCount > 0 && translation.magnitude > mCollidingMovementLimit )
 	                {
 						translation = translation.normalized * mCollidingMovementLimit;
 	                }
@@ -684,8 +688,6 @@ public class ShapeDragComponent : GameplayEntity
 			inCollision.gameObject.transform.parent != null && inCollision.gameObject.transform.parent.GetComponent<BoxingGlove>() != null )
 		{
 			mGoldenCollisionCount++;
-			
-			mContactingShapes.Add(inCollision.gameObject);
 		}
 	}
 	
@@ -785,7 +787,7 @@ public class ShapeDragComponent : GameplayEntity
 	// Returns: None
 	public void SetToDefaultRotation()
 	{
-		transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, mDefaultRotation);
+		transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, mDefaultRotation);
 	}
 	
 	// Method: SetSpawnPoint

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 // A texture atlas: the material of its texture and where each sprite sits in it. The sprite list is the
 // TextAsset at the atlas path, in TexturePacker's generic XML (<TextureAtlas width height><sprite n x y w h/>,
@@ -34,16 +35,16 @@ public class Uni2DAtlas
 		XmlDocument tDocument = new XmlDocument();
 		tDocument.LoadXml(tAtlasData.text);
 		XmlElement tAtlas = tDocument.DocumentElement;
-		float tAtlasWidth = float.Parse(tAtlas.GetAttribute("width"));
-		float tAtlasHeight = float.Parse(tAtlas.GetAttribute("height"));
+		float tAtlasWidth = float.Parse(tAtlas.GetAttribute("width"), CultureInfo.InvariantCulture);
+		float tAtlasHeight = float.Parse(tAtlas.GetAttribute("height"), CultureInfo.InvariantCulture);
 		
 		foreach (XmlElement tSprite in tAtlas.GetElementsByTagName("sprite"))
 		{
 			TextureInfo tInfo = new TextureInfo();
-			tInfo.width = float.Parse(tSprite.GetAttribute("w"));
-			tInfo.height = float.Parse(tSprite.GetAttribute("h"));
-			tInfo.x = float.Parse(tSprite.GetAttribute("x")) / tAtlasWidth;
-			tInfo.y = float.Parse(tSprite.GetAttribute("y")) / tAtlasHeight;
+			tInfo.width = float.Parse(tSprite.GetAttribute("w"), CultureInfo.InvariantCulture);
+			tInfo.height = float.Parse(tSprite.GetAttribute("h"), CultureInfo.InvariantCulture);
+			tInfo.x = float.Parse(tSprite.GetAttribute("x"), CultureInfo.InvariantCulture) / tAtlasWidth;
+			tInfo.y = float.Parse(tSprite.GetAttribute("y"), CultureInfo.InvariantCulture) / tAtlasHeight;
 			tInfo.w = tInfo.width / tAtlasWidth;
 			tInfo.h = tInfo.height / tAtlasHeight;
 			mTextureInfos[tSprite.GetAttribute("n")] = tInfo;

@@ -56,6 +56,7 @@ public class Uni2DSprite : MonoBehaviour
 			MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
 			MeshFilter meshFilter = gameObject.GetComponent<MeshFilter>();
 			
+			Destroy(meshFilter.mesh);
 			Mesh mesh = new Mesh();
 			meshFilter.mesh = mesh;
 			
