@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using TELREVIK.Core;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.Core;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
 using Xunit;
 
 namespace PenguinTests
@@ -52,7 +52,7 @@ namespace PenguinTests
 		{
 			Assert.Null(_ObjectCache._Create(typeof(NSValue), ""));
 			Exception tError = Assert.ThrowsAny<Exception>(() => _ObjectCache._Create(typeof(NSValue), "ABC-123"));
-			Assert.IsType<TELREVIKException>(tError.InnerException);
+			Assert.IsType<U3DXTException>(tError.InnerException);
 		}
 
 		[Fact]

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using TELREVIK.Core;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.Core;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
 using UnityEngine;
 using Xunit;
 
@@ -175,7 +175,7 @@ namespace PenguinTests
 		[Fact]
 		public void TheIosBridgeRefusesNativeObjectsButItsCallbacksWork()
 		{
-			Assert.Throws<TELREVIKException>(() => new NSCalendar());
+			Assert.Throws<U3DXTException>(() => new NSCalendar());
 
 			Dictionary<string, object> tReceived = null;
 			_CallbackCache.HelperDelegate tHelper = (inCallback, inArgs) =>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TELREVIK.iOS.Social;
+using U3DXT.iOS.Social;
 
 public class SocialManager : MonoBehaviour
 {

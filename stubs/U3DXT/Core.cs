@@ -1,10 +1,10 @@
-// Stand-in for the U3DXT iOS bridge (TELREVIK.Core): the device is not rebuilt, so IsDevice is false here and
+// Stand-in for the U3DXT iOS bridge (U3DXT.Core): the device is not rebuilt, so IsDevice is false here and
 // the native side is never wired. Built with the game (PenguinPileUp.csproj), beside the bridge classes it serves.
 using System;
 using UnityEngine;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.Core
+namespace U3DXT.Core
 {
 	public static class CoreXT
 	{
@@ -29,9 +29,9 @@ namespace TELREVIK.Core
 		}
 	}
 
-	public class TELREVIKException : Exception
+	public class U3DXTException : Exception
 	{
-		public TELREVIKException(string inMessage) : base(inMessage)
+		public U3DXTException(string inMessage) : base(inMessage)
 		{
 		}
 	}

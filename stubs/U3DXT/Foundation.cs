@@ -1,8 +1,8 @@
 // Stand-in for the U3DXT iOS bridge (Foundation types the bridge files use but that no file holds): the device is not
 // rebuilt. A class the bridge looks up by uuid only binds that native object; off the device _IosBaseClass refuses to create one.
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native
+namespace U3DXT.iOS.Native
 {
 	//! CGSize.
 	public struct Size
@@ -10,7 +10,7 @@ namespace TELREVIK.iOS.Native
 	}
 }
 
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class NSError : NSObject
 	{

@@ -6,10 +6,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Internals
+namespace U3DXT.iOS.Native.Internals
 {
 	public static class _Serializer
 	{
@@ -62,7 +62,7 @@ namespace TELREVIK.iOS.Native.Internals
 			Type type = inValue.GetType();
 			if(!type.IsValueType)
 			{
-				throw new TELREVIKException("Cannot serialize a " + type.FullName);
+				throw new U3DXTException("Cannot serialize a " + type.FullName);
 			}
 			Dictionary<string, object> fields = new Dictionary<string, object>();
 			fields[kStructKey] = type.FullName;
@@ -116,7 +116,7 @@ namespace TELREVIK.iOS.Native.Internals
 			}
 			if(type == null)
 			{
-				throw new TELREVIKException("Unknown struct " + typeName);
+				throw new U3DXTException("Unknown struct " + typeName);
 			}
 			object value = Activator.CreateInstance(type);
 			foreach(FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))

@@ -1,9 +1,9 @@
-// Stand-in for the U3DXT iOS bridge (TELREVIK.iOS.Social and the MessageUI/Social result enums): the device is not
+// Stand-in for the U3DXT iOS bridge (U3DXT.iOS.Social and the MessageUI/Social result enums): the device is not
 // rebuilt, so there is no Twitter or Facebook composer here and Post posts nothing.
 using System;
 using UnityEngine;
 
-namespace TELREVIK.iOS.Native.MessageUI
+namespace U3DXT.iOS.Native.MessageUI
 {
 	public enum MFMailComposeResult
 	{
@@ -14,14 +14,14 @@ namespace TELREVIK.iOS.Native.MessageUI
 	}
 }
 
-namespace TELREVIK.iOS.Native.Social
+namespace U3DXT.iOS.Native.Social
 {
 	public enum SLComposeViewControllerResult
 	{
 	}
 }
 
-namespace TELREVIK.iOS.Social
+namespace U3DXT.iOS.Social
 {
 	public static class SocialXT
 	{

@@ -1,9 +1,9 @@
 // Stand-in for the U3DXT iOS bridge (UIKit types the bridge files use but that no file holds): the device is not
 // rebuilt. The controllers only serve as bases for the bridge's own; off the device _IosBaseClass refuses to create one.
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.UIKit
+namespace U3DXT.iOS.Native.UIKit
 {
 	public class UIViewController : NSObject
 	{

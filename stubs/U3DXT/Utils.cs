@@ -1,4 +1,4 @@
-// Stand-in for the U3DXT iOS bridge (TELREVIK.Utils): JSON and ids, as the bridge passes them between C# and the device.
+// Stand-in for the U3DXT iOS bridge (U3DXT.Utils): JSON and ids, as the bridge passes them between C# and the device.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,7 +6,7 @@ using System.IO;
 using System.Text;
 using System.Text.Json;
 
-namespace TELREVIK.Utils
+namespace U3DXT.Utils
 {
 	//! JSON text to and from plain values: objects are Dictionary<string, object>, arrays List<object>,
 	//! whole numbers long, other numbers double.

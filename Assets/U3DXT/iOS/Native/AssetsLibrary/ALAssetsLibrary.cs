@@ -1,9 +1,9 @@
 using System;
-using TELREVIK.iOS.Native.CoreFoundation;
-using TELREVIK.iOS.Native.CoreGraphics;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.CoreFoundation;
+using U3DXT.iOS.Native.CoreGraphics;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.AssetsLibrary
+namespace U3DXT.iOS.Native.AssetsLibrary
 {
     public class ALAssetsLibrary : Foundation.NSObject
     {
@@ -46,7 +46,7 @@ namespace TELREVIK.iOS.Native.AssetsLibrary
         }
 
         static ALAssetsLibrary() {
-            TELREVIK.Core.CoreXT._Init();
+            U3DXT.Core.CoreXT._Init();
         }
 
         public static bool InstancesRespondToSelector(string selectorName) {

@@ -1,7 +1,7 @@
 using System;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.CoreFoundation
+namespace U3DXT.iOS.Native.CoreFoundation
 {
     public class CFType : _IosBaseClass
     {

@@ -1,7 +1,7 @@
-using TELREVIK.iOS.Native.CoreFoundation;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.CoreFoundation;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.CoreGraphics
+namespace U3DXT.iOS.Native.CoreGraphics
 {
     public class CGColor : CoreFoundation.CFType
     {
@@ -10,7 +10,7 @@ namespace TELREVIK.iOS.Native.CoreGraphics
         public CGColor(_IosBaseClass._NewHelper helper, string uuid) : base(helper) { _Init("CGColor", uuid); }
 
         static CGColor() {
-            TELREVIK.Core.CoreXT._Init();
+            U3DXT.Core.CoreXT._Init();
         }
     }
 }

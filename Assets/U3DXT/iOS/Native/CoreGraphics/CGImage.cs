@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using TELREVIK.iOS.Native.CoreFoundation;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.CoreFoundation;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.CoreGraphics
+namespace U3DXT.iOS.Native.CoreGraphics
 {
     public class CGImage : CFType
     {
@@ -87,7 +87,7 @@ namespace TELREVIK.iOS.Native.CoreGraphics
         public CGImage(_IosBaseClass._NewHelper helper, string uuid) : base(helper) { _Init("CGImage", uuid); }
 
         static CGImage() {
-            TELREVIK.Core.CoreXT._Init();
+            U3DXT.Core.CoreXT._Init();
         }
     }
 }

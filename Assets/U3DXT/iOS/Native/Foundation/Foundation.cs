@@ -5,11 +5,11 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
-using TELREVIK.Core;
-using TELREVIK.Utils;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
-namespace TELREVIK.iOS.Native.Foundation
+using U3DXT.Core;
+using U3DXT.Utils;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSNotification
@@ -131,7 +131,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSNotificationCenter
@@ -245,7 +245,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		_AddObserver(string notificationName, NSObject srcObj, Delegate observer)
 		{
 			if (observer == null) {
-				throw new TELREVIKException("Observer cannot be null.");
+				throw new U3DXTException("Observer cannot be null.");
 			}
 			ObserverEntry observerEntry = new ObserverEntry();
 			observerEntry.notificationName = notificationName;
@@ -278,7 +278,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		_RemoveObserver(string notificationName, NSObject srcObj, Delegate observer)
 		{
 			if (observer == null) {
-				throw new TELREVIKException("Observer cannot be null.");
+				throw new U3DXTException("Observer cannot be null.");
 			}
 			string srcObjUuid = (srcObj == null) ? null : srcObj.Uuid;
 			MethodInfo delegateMethod = observer.Method;
@@ -340,7 +340,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSNotificationEventArgs
@@ -368,7 +368,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSNull
@@ -440,7 +440,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSObject
@@ -536,7 +536,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSOperationQueue
@@ -608,7 +608,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public class
 	NSPredicate
@@ -770,7 +770,7 @@ namespace TELREVIK.iOS.Native.Foundation
 		}
 	}
 }
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
 	public struct
 	NSRange

@@ -1,7 +1,7 @@
 using System;
-using TELREVIK.iOS.Native.Internals;
+using U3DXT.iOS.Native.Internals;
 
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
     public class NSComparisonPredicate : NSPredicate
     {
@@ -88,7 +88,7 @@ namespace TELREVIK.iOS.Native.Foundation
         }
 
         static NSComparisonPredicate() {
-            TELREVIK.Core.CoreXT._Init();
+            U3DXT.Core.CoreXT._Init();
         }
 
         public static bool InstancesRespondToSelector(string selectorName) {

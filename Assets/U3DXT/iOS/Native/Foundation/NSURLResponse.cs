@@ -3,11 +3,11 @@ using System.Runtime.InteropServices;
 
 using UnityEngine;
 
-using TELREVIK.iOS.Native.Internals;
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.iOS.Native.Internals;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Foundation
+namespace U3DXT.iOS.Native.Foundation
 {
     public class NSURLResponse : NSObject
     {

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Internals
+namespace U3DXT.iOS.Native.Internals
 {
     public class NativePointer
     {

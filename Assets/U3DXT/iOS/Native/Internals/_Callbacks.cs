@@ -4,10 +4,10 @@ using System.Runtime.InteropServices;
 
 using UnityEngine;
 
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Internals
+namespace U3DXT.iOS.Native.Internals
 {
     public class _CallbackCache
     {
@@ -42,7 +42,7 @@ namespace TELREVIK.iOS.Native.Internals
             string str)
         {
             Debug.Log("exception: " + str);
-            throw new TELREVIKException(str);
+            throw new U3DXTException(str);
         }
 
         //  will be called by the native global callback cache when a debug message needs to be logged

@@ -2,10 +2,10 @@ using System.Runtime.InteropServices;
 
 using UnityEngine;
 
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Internals
+namespace U3DXT.iOS.Native.Internals
 {
     public class _IosBaseClass
     {
@@ -36,11 +36,11 @@ namespace TELREVIK.iOS.Native.Internals
         {
             if(helper != _newHelper)
             {
-                throw new TELREVIKException("DO NOT use this constructor.");
+                throw new U3DXTException("DO NOT use this constructor.");
             }
             if(!CoreXT.IsDevice)
             {
-                throw new TELREVIKException("Creating native objects is only supported on device.");
+                throw new U3DXTException("Creating native objects is only supported on device.");
             }
         }
 
@@ -59,13 +59,13 @@ namespace TELREVIK.iOS.Native.Internals
                 _uuid = UP_newObject(_className);
                 if(_uuid == null || _uuid.Length == 0)
                 {
-                    throw new TELREVIKException("Error creating native object of type " + _className);
+                    throw new U3DXTException("Error creating native object of type " + _className);
                 }
                 _ObjectCache._Add(_uuid, this);
             }
             else
             {
-                throw new TELREVIKException("Error creating instance of _IosBaseClass");
+                throw new U3DXTException("Error creating instance of _IosBaseClass");
             }
         }
 
@@ -101,7 +101,7 @@ namespace TELREVIK.iOS.Native.Internals
             string uuid = UP_NSObject_alloc_init(className);
             if(uuid == null || uuid.Length == 0)
             {
-                throw new TELREVIKException("Error creating native object of type " + className);
+                throw new U3DXTException("Error creating native object of type " + className);
             }
             _Init(className, uuid);
             _InitImplementedMethods();

@@ -6,10 +6,10 @@ using System.Reflection;
 
 using UnityEngine;
 
-using TELREVIK.Core;
-using TELREVIK.Utils;
+using U3DXT.Core;
+using U3DXT.Utils;
 
-namespace TELREVIK.iOS.Native.Internals
+namespace U3DXT.iOS.Native.Internals
 {
     //  keeps track of all native objects allocated from c# so that the object is only allocated once per c# no matter
     //  how many times it's queried from the native code

@@ -1,11 +1,11 @@
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
-using TELREVIK.iOS.Native.UIKit;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
+using U3DXT.iOS.Native.UIKit;
 
-namespace TELREVIK.iOS.Native.MessageUI {
+namespace U3DXT.iOS.Native.MessageUI {
 	/// <summary>
 	/// Interface MFMailComposeViewController
 	///Parent: UINavigationController
@@ -46,7 +46,7 @@ namespace TELREVIK.iOS.Native.MessageUI {
 		}
 
 		static MFMailComposeViewController() {
-			TELREVIK.iOS.Social.SocialXT._Init();
+			U3DXT.iOS.Social.SocialXT._Init();
 		}
 
 		#endregion
@@ -61,9 +61,9 @@ namespace TELREVIK.iOS.Native.MessageUI {
 		public class DidFinishEventArgs : EventArgs
 		{
 			public readonly MFMailComposeResult result;
-			public readonly TELREVIK.iOS.Native.Foundation.NSError error;
+			public readonly U3DXT.iOS.Native.Foundation.NSError error;
 
-			public DidFinishEventArgs(MFMailComposeResult result, TELREVIK.iOS.Native.Foundation.NSError error)
+			public DidFinishEventArgs(MFMailComposeResult result, U3DXT.iOS.Native.Foundation.NSError error)
 			{
 				this.result = result;
 				this.error = error;
@@ -76,7 +76,7 @@ namespace TELREVIK.iOS.Native.MessageUI {
 			#region DidFinish
 			internal EventHandler<DidFinishEventArgs> _DidFinishHandlers;
 
-			public override void DidFinish(MFMailComposeViewController controller, MFMailComposeResult result, TELREVIK.iOS.Native.Foundation.NSError error)
+			public override void DidFinish(MFMailComposeViewController controller, MFMailComposeResult result, U3DXT.iOS.Native.Foundation.NSError error)
 			{
 				if(_DidFinishHandlers != null)
 				{
@@ -234,7 +234,7 @@ namespace TELREVIK.iOS.Native.MessageUI {
 		protected MFMailComposeViewControllerDelegate(_IosBaseClass._NewHelper helper, string className) : base(helper, className) {}
 
 		static MFMailComposeViewControllerDelegate() {
-			TELREVIK.iOS.Social.SocialXT._Init();
+			U3DXT.iOS.Social.SocialXT._Init();
 		}
 
 

@@ -1,11 +1,11 @@
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
-using TELREVIK.iOS.Native.UIKit;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
+using U3DXT.iOS.Native.UIKit;
 
-namespace TELREVIK.iOS.Native.MessageUI {
+namespace U3DXT.iOS.Native.MessageUI {
 	/// <summary>
 	/// Interface MFMessageComposeViewController
 	///Parent: UINavigationController
@@ -47,7 +47,7 @@ namespace TELREVIK.iOS.Native.MessageUI {
 		}
 
 		static MFMessageComposeViewController() {
-			TELREVIK.iOS.Social.SocialXT._Init();
+			U3DXT.iOS.Social.SocialXT._Init();
 		}
 
 		#endregion
@@ -231,7 +231,7 @@ namespace TELREVIK.iOS.Native.MessageUI {
 		protected MFMessageComposeViewControllerDelegate(_IosBaseClass._NewHelper helper, string className) : base(helper, className) {}
 
 		static MFMessageComposeViewControllerDelegate() {
-			TELREVIK.iOS.Social.SocialXT._Init();
+			U3DXT.iOS.Social.SocialXT._Init();
 		}
 
 

@@ -1,11 +1,11 @@
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
-using TELREVIK.iOS.Native.Foundation;
-using TELREVIK.iOS.Native.Internals;
-using TELREVIK.iOS.Native.UIKit;
+using U3DXT.iOS.Native.Foundation;
+using U3DXT.iOS.Native.Internals;
+using U3DXT.iOS.Native.UIKit;
 
-namespace TELREVIK.iOS.Native.Social {
+namespace U3DXT.iOS.Native.Social {
 	/// <summary>
 	/// Interface SLComposeViewController
 	///Parent: UIViewController
@@ -41,7 +41,7 @@ namespace TELREVIK.iOS.Native.Social {
 		}
 
 		static SLComposeViewController() {
-			TELREVIK.iOS.Social.SocialXT._Init();
+			U3DXT.iOS.Social.SocialXT._Init();
 		}
 
 		#endregion
@@ -74,7 +74,7 @@ namespace TELREVIK.iOS.Native.Social {
 
 		[DllImport("__Internal")]
 		protected static extern string UP_SLComposeViewController_composeViewControllerForServiceType_(string serviceType);
-		public static TELREVIK.iOS.Native.Social.SLComposeViewController ComposeViewController(string serviceType) {
+		public static U3DXT.iOS.Native.Social.SLComposeViewController ComposeViewController(string serviceType) {
 			string returnUuid= UP_SLComposeViewController_composeViewControllerForServiceType_(serviceType);
 			return _ObjectCache._Create(typeof(SLComposeViewController), returnUuid) as SLComposeViewController;
 		}
@@ -98,7 +98,7 @@ namespace TELREVIK.iOS.Native.Social {
 		/// <summary>
 		/// Setter for completionHandler: Action(SLComposeViewControllerResult)
 		/// </summary>
-		public virtual System.Action<TELREVIK.iOS.Native.Social.SLComposeViewControllerResult> completionHandler {
+		public virtual System.Action<U3DXT.iOS.Native.Social.SLComposeViewControllerResult> completionHandler {
 			set {UP_SLComposeViewController_set_completionHandler(Uuid, value == null ? "" : _CallbackCache._Add(new _CallbackCache.HelperDelegate(_set_completionHandler_value_callback), value, Uuid, false));}
 		}
 		static object _set_completionHandler_value_callback(System.Delegate _callbackGeneric, Dictionary<string, object> args)
