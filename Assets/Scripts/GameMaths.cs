@@ -24,8 +24,7 @@ public class GameMaths : MonoBehaviour
 		}
 		
 		float tTime = (inTime - (1.0f - inBulgeDuration)) / inBulgeDuration;
-		float tValue = 1.0f + ((1.0f - SmoothStep(tTime)) * inBulge);
-		return(tValue);
+		return(1.0f + ((1.0f - SmoothStep(tTime)) * inBulge));
 	}
 
 	
@@ -35,8 +34,7 @@ public class GameMaths : MonoBehaviour
 	public static Ray ScreenPointToRay(Vector3 inPosition)
 	{
         Vector3 tViewPortPosition = Camera.main.ScreenToViewportPoint(inPosition); 
-        Ray tRay = Camera.main.ViewportPointToRay(tViewPortPosition);
-        return tRay;
+        return Camera.main.ViewportPointToRay(tViewPortPosition);
 	}
 	
 	public static bool IsInputColliding(Vector3 inInputPosition, GameObject inGameObject)
@@ -48,7 +46,7 @@ public class GameMaths : MonoBehaviour
 			RaycastHit [] tHits = Physics.RaycastAll(tRay, 10000);
 			
 			float tGameObjectZ = inGameObject.transform.position.z;
-			float tClosestObject = float.MaxValue;	
+			float tClosestObjectZ = float.MaxValue;	
 			
 			bool tHit = false;
 			for(int i = 0; i < tHits.Length; i++)
@@ -59,9 +57,9 @@ public class GameMaths : MonoBehaviour
 				{
 					if(tRaycastHit.collider.gameObject.active && tRaycastHit.collider.gameObject.active)
 					{
-						if(tRaycastHit.collider.gameObject.transform.position.z < tClosestObject)
+						if(tRaycastHit.collider.gameObject.transform.position.z < tClosestObjectZ)
 						{
-							tClosestObject = tRaycastHit.collider.gameObject.transform.position.z;
+							tClosestObjectZ = tRaycastHit.collider.gameObject.transform.position.z;
 						}
 						
 					}
@@ -74,7 +72,7 @@ public class GameMaths : MonoBehaviour
 			
 			if(tHit)
 			{
-				if(tGameObjectZ <= tClosestObject)
+				if(tGameObjectZ <= tClosestObjectZ)
 				{
 					return(true);
 				}
@@ -101,7 +99,7 @@ public class GameMaths : MonoBehaviour
 		
 		if(inHitGameObject.transform.parent)
 		{
-			return(IsGameObjectHit(inGameObject, ((Transform)inHitGameObject.transform.parent).gameObject));
+			return(IsGameObjectHit(inGameObject, inHitGameObject.transform.parent.gameObject));
 		}
 		
 		return(false);

@@ -85,10 +85,10 @@ public class Level : LevelResetComponent
 			Destroy(shape);
         }
 
-        GameplayEntity[] horses = FindObjectsOfType(typeof(GameplayEntity)) as GameplayEntity[];
-        foreach (GameplayEntity horse in horses)
+        GameplayEntity[] entities = FindObjectsOfType(typeof(GameplayEntity)) as GameplayEntity[];
+        foreach (GameplayEntity entity in entities)
         {
-            Destroy(horse.gameObject);
+            Destroy(entity.gameObject);
         }
 
         //
@@ -224,18 +224,18 @@ public class Level : LevelResetComponent
     {
         bool bAllButtonDown = true;
         int numButton = mFishButtonList.Count;
-        int diff = 0;
+        int pressedButtonCount = 0;
         foreach (FishButton button in mFishButtonList)
         {
-            diff++;
+            pressedButtonCount++;
             if ( !button.IsPressedDown())
             {
                 bAllButtonDown = false;
-                diff--;
+                pressedButtonCount--;
             }
         }
 
-        mButtonPercentage = Mathf.Clamp ((float)diff / (float)numButton, 0, 1);
+        mButtonPercentage = Mathf.Clamp ((float)pressedButtonCount / (float)numButton, 0, 1);
 
         return bAllButtonDown;
     }
@@ -273,7 +273,7 @@ public class Level : LevelResetComponent
 
         Vector2 position = Vector2.zero;
 
-        BoxingGlove.eDirection eDirection =  BoxingGlove.eDirection.Up;
+        BoxingGlove.eDirection direction =  BoxingGlove.eDirection.Up;
         float distance = 0.0f;
 
         foreach (XmlNode propertyNode in node.ChildNodes)
@@ -294,28 +294,28 @@ public class Level : LevelResetComponent
             {
                 if ( propertyNode.InnerText == "Left")
                 {
-                    eDirection = BoxingGlove.eDirection.Left;
+                    direction = BoxingGlove.eDirection.Left;
                     prefab = boxingGloveLeftPrefab;
                 }
                 else if ( propertyNode.InnerText == "Right")
                 {
-                    eDirection = BoxingGlove.eDirection.Right;
+                    direction = BoxingGlove.eDirection.Right;
                     prefab = boxingGloveRightPrefab;
                 }
                 else if ( propertyNode.InnerText == "Up")
                 {
-                    eDirection = BoxingGlove.eDirection.Up;
+                    direction = BoxingGlove.eDirection.Up;
                     prefab = boxingGloveUpPrefab;
                 }
             }
         }
 
-        GameObject gameObject = Instantiate( prefab) as GameObject;
+        GameObject gloveObject = Instantiate( prefab) as GameObject;
 
-        BoxingGlove boxingGlove = gameObject.GetComponent< BoxingGlove>();
+        BoxingGlove boxingGlove = gloveObject.GetComponent< BoxingGlove>();
 
-        boxingGlove.SetPosition( new Vector3( position.x, position.y, gameObject.transform.position.z));
-        boxingGlove.SetDirection( eDirection);
+        boxingGlove.SetPosition( new Vector3( position.x, position.y, gloveObject.transform.position.z));
+        boxingGlove.SetDirection( direction);
         boxingGlove.SetDistance( distance);
 
     }
@@ -691,17 +691,17 @@ public class Level : LevelResetComponent
 
         returnShape.active = true;
 
-        ShapeDragComponent dragIComponent = returnShape.GetComponent< ShapeDragComponent>();
-        if (dragIComponent != null)
+        ShapeDragComponent dragComponent = returnShape.GetComponent< ShapeDragComponent>();
+        if (dragComponent != null)
         {
-            if(dragIComponent.WasRandomShape()) {
+            if(dragComponent.WasRandomShape()) {
                 if(Random.Range(0,100) < 50) {
-                    dragIComponent.SetDefaultRotation(90 * Random.Range(1, 4));
-                    dragIComponent.SetToDefaultRotation();
+                    dragComponent.SetDefaultRotation(90 * Random.Range(1, 4));
+                    dragComponent.SetToDefaultRotation();
                 }
             } else {
-                dragIComponent.SetDefaultRotation(((SpawnData)mSpawnListData[mCurrentShapeIndex]).rotation);
-                dragIComponent.SetToDefaultRotation();
+                dragComponent.SetDefaultRotation(((SpawnData)mSpawnListData[mCurrentShapeIndex]).rotation);
+                dragComponent.SetToDefaultRotation();
             }
         }
 

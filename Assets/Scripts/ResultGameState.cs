@@ -47,7 +47,7 @@ public class ResultGameState : GameStateBase
             if (Game.instance.LowerLineFishAwarded() || Game.instance.HigherLineFishAwarded() || Game.instance.TargetFishAwarded())
             {
                 mLevelAttempts = 0;
-                int vZoneUnlocked = -1;
+                int unlockedZoneID = -1;
 
                 int fishAwarded = 0;
                 if (Game.instance.LowerLineFishAwarded()) fishAwarded++;
@@ -78,7 +78,7 @@ public class ResultGameState : GameStateBase
                     PlayerData.instance.GetCurrentZone(),
                     PlayerData.instance.GetCurrentLevel());
 
-                PlayerData.instance.AwardFish(fishAwarded, ref mNewLevelUnlocked, ref vZoneUnlocked,
+                PlayerData.instance.AwardFish(fishAwarded, ref mNewLevelUnlocked, ref unlockedZoneID,
                     PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel());
 
                 resultsScreen.prevFishCountForLevel = prevFishCountForCurrentLevel;
@@ -91,12 +91,12 @@ public class ResultGameState : GameStateBase
                 if (!resultsScreen.mHadBubbleFish && Game.instance.BubbleFishAwarded())
                     resultsScreen.fishUpdateScreen.fishDelta++;
 
-                mNewZoneUnlocked = !(vZoneUnlocked == -1);
+                mNewZoneUnlocked = !(unlockedZoneID == -1);
                 GameCenter.CalculateAchievementProgress();
                 hud.SetCurrentScreen(resultsScreen, true, false);
                 if (WasNewZoneUnlocked())
                 {
-                    Game.instance.unlockedZone = vZoneUnlocked + 1;
+                    Game.instance.unlockedZone = unlockedZoneID + 1;
                 }
             }
             else
@@ -104,7 +104,7 @@ public class ResultGameState : GameStateBase
                 bool unlockNextLevel = false;
                 int currentZone = PlayerData.instance.GetCurrentZone();
 
-                if (PlayerData.instance.GetCurrentLevel() + 1 < 10)
+                if (PlayerData.instance.GetCurrentLevel() + 1 < PlayerData.levelCount)
                 {
                     unlockNextLevel = !PlayerData.instance.IsLevelUnlocked(currentZone,
                         PlayerData.instance.GetCurrentLevel() + 1);

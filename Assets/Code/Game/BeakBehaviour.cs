@@ -44,9 +44,7 @@ public class BeakBehaviour : MonoBehaviour
 				mLastSquarkTime = Time.time;
 				
 				// play squark purr
-				int r = Random.Range(0,3);
-				
-				switch(r)
+				switch(Random.Range(0,3))
 				{
 				case 0:
 					GameAudio.PlaySound(GameAudio.instance.penguin1);

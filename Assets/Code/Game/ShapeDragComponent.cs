@@ -40,7 +40,7 @@ public class ShapeDragComponent : GameplayEntity
 	private bool mbWasRandomShape = false;
 	private bool mbIsInWater = false;
 	
-	private float mAnglularVelocity;
+	private float mAngularVelocity;
 	private float mVelocity;
 	
 	private bool mHasBeenDragged = false;
@@ -61,7 +61,7 @@ public class ShapeDragComponent : GameplayEntity
 	
 	private System.Collections.ArrayList mContactingShapes = new System.Collections.ArrayList();
 	
-	private static float mNextContactSound = 0.0f;
+	private static float sNextContactSoundTime = 0.0f;
 	
 	bool isAnvil;
 				
@@ -140,8 +140,7 @@ public class ShapeDragComponent : GameplayEntity
 				
 				if( !mSplashSoundPlayed )
 				{
-					Vector3 position = transform.position;
-					if( position.y < -400.0f )
+					if( transform.position.y < -400.0f )
 					{
 						mSplashSoundPlayed = true;
 						
@@ -150,7 +149,7 @@ public class ShapeDragComponent : GameplayEntity
 				}
 			}
 			
-			mAnglularVelocity = this.rigidbody.angularVelocity.magnitude;
+			mAngularVelocity = this.rigidbody.angularVelocity.magnitude;
 			mVelocity = this.rigidbody.velocity.magnitude;
 			
 			UpdateAnimations();
@@ -214,7 +213,7 @@ public class ShapeDragComponent : GameplayEntity
 	{
 		if( !IsOnSpawnPoint() )
 		{
-			if(mAnglularVelocity > 0.3f || mVelocity > 100.0f )
+			if(mAngularVelocity > 0.3f || mVelocity > 100.0f )
 			{
 				if( !IsBeingDragged() )
 				{
@@ -503,11 +502,11 @@ public class ShapeDragComponent : GameplayEntity
 			
 			mApplyOffsetTimer = 0.0f;
 			
-			Vector3 test = InputManager.Instance.GetWorldTouchPosition( transform.position.z );
+			Vector3 touchPosition = InputManager.Instance.GetWorldTouchPosition( transform.position.z );
 			
-			mDragTouchOffset = transform.position - test;
+			mDragTouchOffset = transform.position - touchPosition;
 			
-			mDragStartPosition = test;
+			mDragStartPosition = touchPosition;
 			
 			SetPhysicsMaterial( gameObject, Game.instance.shapeDragPhysicsMaterial );
 			StartFlappingWings();
@@ -608,11 +607,11 @@ public class ShapeDragComponent : GameplayEntity
 	// Returns: None
 	private static void PlayContactSound()
 	{
-		if( Time.time > mNextContactSound )
+		if( Time.time > sNextContactSoundTime )
 		{
 			GameAudio.PlaySound( GameAudio.instance.penguinContact );
 			
-			mNextContactSound = Time.time + 0.2f;
+			sNextContactSoundTime = Time.time + 0.2f;
 		}
 	}
 	
@@ -710,7 +709,7 @@ public class ShapeDragComponent : GameplayEntity
 		{
 			SpriteContainer spriteC = inObject.GetComponent<SpriteContainer>();
 			
-			if( (bool)spriteC )
+			if( spriteC )
 			{
 				mWingList.Add( spriteC );
 			}
@@ -765,7 +764,7 @@ public class ShapeDragComponent : GameplayEntity
 		
 		foreach(Transform child in transform)
 		{
-			if((bool)child.gameObject.collider)
+			if(child.gameObject.collider)
 			{
 				child.gameObject.collider.enabled = inEnabled;
 			}

@@ -26,8 +26,7 @@ public class Uni2DSprite : MonoBehaviour
 			DestroyImmediate(gameObject.GetComponent("MeshFilter"), true);
 		}
 		
-		ShapeResizer sr = GetComponent<ShapeResizer>();
-		if ( sr == null)
+		if ( GetComponent<ShapeResizer>() == null)
 		{
 				UpdateMesh();
 		}
