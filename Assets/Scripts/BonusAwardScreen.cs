@@ -30,7 +30,7 @@ public class BonusAwardScreen : GUIScreen
             }
             else
             {
-                if (PlayerData.instance.GetCurrentLevel() + 1 < 10)
+                if (PlayerData.instance.GetCurrentLevel() + 1 < PlayerData.levelCount)
                 {
                     PlayerData.instance.SetCurrentLevel(PlayerData.instance.GetCurrentLevel() + 1);
                     Game.instance.PlayNextLevel();

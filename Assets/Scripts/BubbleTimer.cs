@@ -7,7 +7,7 @@ public class BubbleTimer : MonoBehaviour
 
     bool mIsRunning;
     float mTimer;
-    int mInt;
+    int mLastBeepSecond;
     private void Update()
     {
         if (mIsRunning)
@@ -16,9 +16,9 @@ public class BubbleTimer : MonoBehaviour
 
             timerText.text = (Mathf.FloorToInt(mTimer) + 1).ToString();
 
-            if (mInt != Mathf.CeilToInt(mTimer))
+            if (mLastBeepSecond != Mathf.CeilToInt(mTimer))
             {
-                mInt = Mathf.CeilToInt(mTimer);
+                mLastBeepSecond = Mathf.CeilToInt(mTimer);
                 GameAudio.PlaySound(GameAudio.instance.countdownBeep);
             }
 
@@ -34,7 +34,7 @@ public class BubbleTimer : MonoBehaviour
     {
         mIsRunning = true;
         mTimer = inDuration;
-        mInt = Mathf.CeilToInt(inDuration);
+        mLastBeepSecond = Mathf.CeilToInt(inDuration);
         timerText.text = (Mathf.FloorToInt(mTimer) + 1).ToString();
 
         GameAudio.PlaySound(GameAudio.instance.countdownBeep);

@@ -111,9 +111,9 @@ public class FishUpdateScreen : GUIScreen
 			}
 			else
 			{
-				bool packToShow = (Random.Range(0.0f, 1.0f) < 0.6f) ? true : false;
-				goldPenguinPackShelf.SetActiveRecursively(packToShow);
-				charactersPackShelf.SetActiveRecursively(!packToShow);
+				bool showGoldPackShelf = (Random.Range(0.0f, 1.0f) < 0.6f) ? true : false;
+				goldPenguinPackShelf.SetActiveRecursively(showGoldPackShelf);
+				charactersPackShelf.SetActiveRecursively(!showGoldPackShelf);
 				fishShelf.SetActiveRecursively(false);
 			}
         }
@@ -311,13 +311,13 @@ public class FishUpdateScreen : GUIScreen
 
             if (ShopManager.Instance.IsAvailable())
             {
-                fishPackPrices[0].GetComponent<TextMesh>().text =
+                fishPackPrices[0].text =
                     ShopManager.Instance.GetProductCost("iap_fishpack_small");
 
-                fishPackPrices[1].GetComponent<TextMesh>().text =
+                fishPackPrices[1].text =
                     ShopManager.Instance.GetProductCost("iap_fishpack_medium");
 
-                fishPackPrices[2].GetComponent<TextMesh>().text =
+                fishPackPrices[2].text =
                     ShopManager.Instance.GetProductCost("iap_fishpack_large");
             }
 
@@ -387,7 +387,7 @@ public class FishUpdateScreen : GUIScreen
     {
         if (hud != null)
         {
-            if (PlayerData.instance.GetCurrentLevel() + 1 < 10)
+            if (PlayerData.instance.GetCurrentLevel() + 1 < PlayerData.levelCount)
             {
                 PlayerData.instance.SetCurrentLevel(PlayerData.instance.GetCurrentLevel() + 1);
                 Game.instance.PlayNextLevel();

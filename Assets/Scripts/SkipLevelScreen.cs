@@ -105,10 +105,10 @@ public class SkipLevelScreen : GUIScreen
 
             Game.instance.bubbleCount = 0;
 
-            Dictionary<string, string> paramaters = new Dictionary<string, string>();
-            paramaters["Level Number"] = PlayerData.instance.GetLevelNumber(PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel()).ToString();
-            paramaters["Paid Skips"] = (PlayerData.instance.GetLostFishCount() > 1) ? PlayerData.instance.GetLostFishCount().ToString() : "0";
-            AnalyticsManager.Instance.LogEventParams("Level Skipped (Purchased)", paramaters);
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters["Level Number"] = PlayerData.instance.GetLevelNumber(PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel()).ToString();
+            parameters["Paid Skips"] = (PlayerData.instance.GetLostFishCount() > 1) ? PlayerData.instance.GetLostFishCount().ToString() : "0";
+            AnalyticsManager.Instance.LogEventParams("Level Skipped (Purchased)", parameters);
         }
     }
 	

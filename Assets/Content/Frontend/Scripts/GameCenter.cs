@@ -43,7 +43,7 @@ public class GameCenter
             AwardAchievement( "TutorialComplete");
         }
 
-        for( int i = 1; i < 5; ++i)
+        for( int i = 1; i < PlayerData.zoneCount; ++i)
         {
             if ( PlayerData.instance.IsZoneUnlocked( i))
             {
@@ -51,7 +51,7 @@ public class GameCenter
             }
         }
 
-        for( int i = 1; i < 5; ++i)
+        for( int i = 1; i < PlayerData.zoneCount; ++i)
         {
             if ( PlayerData.instance.IsZoneUnlocked( i)
                 && PlayerData.instance.GetFishCountForZone( i) >= Frontend.GetAvailableFishForZone( i))
@@ -61,9 +61,9 @@ public class GameCenter
         }
 
         bool bGameComplete = true;
-        for( int zone = 0; zone < 5; ++zone)
+        for( int zone = 0; zone < PlayerData.zoneCount; ++zone)
         {
-            for( int level = 0; level < 10; ++level)
+            for( int level = 0; level < PlayerData.levelCount; ++level)
             {
                 if ( PlayerData.instance.GetFishCountForLevel(zone, level) == 0)
                 {
