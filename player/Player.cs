@@ -222,7 +222,7 @@ namespace PenguinPlayer
 				GUIScreenManager tManager = tObject.GetComponent<GUIScreenManager>();
 				if (tManager != null)
 				{
-					Console.WriteLine("screen: " + BeforeStart(tManager.GetCurrentScreenByName) + " (" + tObject.name + ")");
+					Console.WriteLine("screen: " + BeforeStart(tManager.GetCurrentScreenName) + " (" + tObject.name + ")");
 				}
 				GameStateManager tStates = tObject.GetComponent<GameStateManager>();
 				if (tStates != null)

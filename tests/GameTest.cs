@@ -79,7 +79,7 @@ namespace PenguinTests
 
 		protected static string Screen()
 		{
-			return Manager().GetCurrentScreenByName();
+			return Manager().GetCurrentScreenName();
 		}
 
 		protected static string State()

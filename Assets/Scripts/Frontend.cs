@@ -103,15 +103,15 @@ public class Frontend : MonoBehaviour, IDialogBoxListener
     private static void FindChallengeLevels()
     {
         //go through each zone
-        for (int loop = 0; loop < zoneCount; loop++)
+        for (int zoneLoop = 0; zoneLoop < zoneCount; zoneLoop++)
         {
-            zoneData[loop] = new ZoneData();
-            zoneData[loop].mAvailableFish = 0;
+            zoneData[zoneLoop] = new ZoneData();
+            zoneData[zoneLoop].mAvailableFish = 0;
 
             //go through all the level of each zone
             for (int levelLoop = 0; levelLoop < levelCount; levelLoop++)
             {
-                int actualLevelNum = PlayerData.instance.GetLevelNumber(loop, levelLoop);
+                int actualLevelNum = PlayerData.instance.GetLevelNumber(zoneLoop, levelLoop);
 
                 //load the level file
                 TextAsset textXml = Resources.Load("Levels/Level" + actualLevelNum, typeof(TextAsset)) as TextAsset;
@@ -122,11 +122,11 @@ public class Frontend : MonoBehaviour, IDialogBoxListener
                 doc.XmlResolver = null;
                 doc.Load(memStream);
 
-                zoneData[loop].mIsButtonLevel[levelLoop] = false;
-                zoneData[loop].mIsButtonLevel[levelLoop] = false;
+                zoneData[zoneLoop].mIsButtonLevel[levelLoop] = false;
+                zoneData[zoneLoop].mIsButtonLevel[levelLoop] = false;
 
-                zoneData[loop].mIsCrateLevel[levelLoop] = false;
-                zoneData[loop].mIsCrateLevel[levelLoop] = false;
+                zoneData[zoneLoop].mIsCrateLevel[levelLoop] = false;
+                zoneData[zoneLoop].mIsCrateLevel[levelLoop] = false;
 
                 //look to see what special element this level contains
                 foreach (XmlNode objectNode in doc.ChildNodes)
@@ -137,33 +137,33 @@ public class Frontend : MonoBehaviour, IDialogBoxListener
                         {
                             if (childNode.Name == "Button")
                             {
-                                zoneData[loop].mIsButtonLevel[levelLoop] = true;
-                                PlayerData.instance.FlagAsChallengeLevel(loop, levelLoop);
+                                zoneData[zoneLoop].mIsButtonLevel[levelLoop] = true;
+                                PlayerData.instance.FlagAsChallengeLevel(zoneLoop, levelLoop);
                             }
                             else if (childNode.Name == "BalanceLevel")
                             {
-                                zoneData[loop].mIsCrateLevel[levelLoop] = true;
-                                PlayerData.instance.FlagAsChallengeLevel(loop, levelLoop);
+                                zoneData[zoneLoop].mIsCrateLevel[levelLoop] = true;
+                                PlayerData.instance.FlagAsChallengeLevel(zoneLoop, levelLoop);
                             }
                         }
                     }
                 }
 
-                if (zoneData[loop].mIsButtonLevel[levelLoop] || zoneData[loop].mIsCrateLevel[levelLoop])
+                if (zoneData[zoneLoop].mIsButtonLevel[levelLoop] || zoneData[zoneLoop].mIsCrateLevel[levelLoop])
                 {
                     //this was a button or crate level, so only add one fish to the available total
-                    zoneData[loop].mAvailableFish++;
+                    zoneData[zoneLoop].mAvailableFish++;
                 }
-                else if (PlayerData.instance.GetLevelNumber(loop, levelLoop) != 1 &&
-                         PlayerData.instance.GetLevelNumber(loop, levelLoop) != 2)
+                else if (PlayerData.instance.GetLevelNumber(zoneLoop, levelLoop) != 1 &&
+                         PlayerData.instance.GetLevelNumber(zoneLoop, levelLoop) != 2)
                 {
                     //this isn't a button level or crate level and it's not the tutorial or the second level...
-                    zoneData[loop].mAvailableFish += 4; //add four fish to the possible total
+                    zoneData[zoneLoop].mAvailableFish += 4; //add four fish to the possible total
                 }
                 else
                 {
                     //this is the tutorial level or the 2nd level which only contains 3 fish
-                    zoneData[loop].mAvailableFish += 3; //add 3 fish to the possible total
+                    zoneData[zoneLoop].mAvailableFish += 3; //add 3 fish to the possible total
                 }
             }
         }

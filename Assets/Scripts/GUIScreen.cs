@@ -107,7 +107,7 @@ public class GUIScreen : MonoBehaviour, IDialogBoxListener
     }
     
     //! @brief Sets the screen manager.
-    //! @param inScreenManger The screen manager.
+    //! @param inScreenManager The screen manager.
     public void SetScreenManager(GUIScreenManager inScreenManager)
     {
         mScreenManager = inScreenManager;

@@ -147,28 +147,28 @@ public class GUIScreenManager : LevelResetComponent
 		{
 			if ( !sIsTransitioning )
 			{
-				if ( GetCurrentScreenByName() != "LoadingScreen" )
+				if ( GetCurrentScreenName() != "LoadingScreen" )
 				{
 					if ( mPreviousScreenObject != null )
 					{
 						if ( Game.instance != null && mPreviousScreenObject.name != "LoadingScreen" )
 						{
-							if ( GetCurrentScreenByName() == "InGameHUD" )
+							if ( GetCurrentScreenName() == "InGameHUD" )
 							{
 								SetCurrentScreenByName( "PauseMenu", true, false );
 							}
-							else if ( GetCurrentScreenByName() == "PauseMenu" )
+							else if ( GetCurrentScreenName() == "PauseMenu" )
 							{
 								SetCurrentScreenByName( "InGameHUD", true, true );
 							}
-							else if ( GetCurrentScreenByName() == "OptionsScreen" )
+							else if ( GetCurrentScreenName() == "OptionsScreen" )
 							{
 								SetCurrentScreen( GetGUIScreen( mPreviousScreenObject ), true, true );
 							}
 						}
 						else if ( Frontend.instance != null )
 						{
-							if ( GetCurrentScreenByName() == "MainMenuScreen" )
+							if ( GetCurrentScreenName() == "MainMenuScreen" )
 							{
 								Application.Quit();
 							}
@@ -213,7 +213,7 @@ public class GUIScreenManager : LevelResetComponent
 		return inGameObject.GetComponent<GUIScreen>();
 	}
 
-	public string GetCurrentScreenByName()
+	public string GetCurrentScreenName()
 	{
 		return mCurrentScreenObject.name;
 	}
@@ -224,8 +224,7 @@ public class GUIScreenManager : LevelResetComponent
 		{
 			if (screenObject.name == inName)
 			{
-				GUIScreen newScreen = GetGUIScreen(screenObject);
-				SetCurrentScreen(newScreen, inTransition, inBackButtonPressed);
+				SetCurrentScreen(GetGUIScreen(screenObject), inTransition, inBackButtonPressed);
 				break;
 			}
 		}
@@ -250,8 +249,7 @@ public class GUIScreenManager : LevelResetComponent
 
 			if (mPreviousScreenObject != null)
 			{
-				GUIScreen prevScreen = GetGUIScreen(mPreviousScreenObject);
-				prevScreen.OnExit();
+				GetGUIScreen(mPreviousScreenObject).OnExit();
 			}
 
 			if (mCurrentScreenObject == mPreviousScreenObject)

@@ -48,7 +48,6 @@ public class InGameHUD : GUIScreen
 	}
 
 	private Tween mTween;
-    private bool blah;
 
 	public override void OnEnter()
 	{
@@ -64,8 +63,7 @@ public class InGameHUD : GUIScreen
 		
 		int zoneNum = PlayerData.instance.GetCurrentZone();
 		int levelNum = PlayerData.instance.GetCurrentLevel();
-		string text = PlayerData.instance.GetLevelNumber(zoneNum, levelNum).ToString();
-		levelLabelText.SetString(text);
+		levelLabelText.SetString(PlayerData.instance.GetLevelNumber(zoneNum, levelNum).ToString());
         restartTutorialText.SetActive(PlayerData.instance.GetLevelNumber(zoneNum, levelNum) == 8);
         failMessage.active = false;
 
@@ -196,7 +194,7 @@ public class InGameHUD : GUIScreen
 			int zoneNum = PlayerData.instance.GetCurrentZone();
 			int levelNum = PlayerData.instance.GetCurrentLevel() + 1;
 			
-			if((levelNum) < 10)
+			if(levelNum < PlayerData.levelCount)
 			{
 				bool isLevelLocked = !PlayerData.instance.IsLevelUnlocked(zoneNum, levelNum);
 				

@@ -339,7 +339,7 @@ public class InGameState : GameStateBase
 			}
 			else if (currentLevel == 3)
 			{
-				InputManager.Instance.RunCreateSmashTutorial();
+				InputManager.Instance.RunCrateSmashTutorial();
 			}
 			
 			if (level.IsBalanceLevel())

@@ -109,7 +109,7 @@ public class InputManager : MonoBehaviour
 		}
 		else if(IsDoingCrateSmashTutorial())
 		{
-			UpdateCrashSmashTutorial();
+			UpdateCrateSmashTutorial();
 			return;
 		}
 		else if(IsDoingBubbleTutorial())
@@ -170,12 +170,12 @@ public class InputManager : MonoBehaviour
 
 	public Vector3 GetViewportTouchPosition()
 	{
-		return Camera.main.ScreenToViewportPoint((Vector3)mTouchPosition2);
+		return Camera.main.ScreenToViewportPoint(mTouchPosition2);
 	}
 
 	public Vector3 GetWorldTouchPosition()
 	{
-		return Camera.main.ScreenToWorldPoint((Vector3)mTouchPosition2);
+		return Camera.main.ScreenToWorldPoint(mTouchPosition2);
 	}
 
 	public Vector3 GetWorldTouchPosition(float inDepth)
@@ -246,13 +246,13 @@ public class InputManager : MonoBehaviour
 		mIsTouching = false;
 		
 		// For tutorial only penguins, sets up different start and stop positions for our penguins so they don't land on log
-		int levelNumbaz = PlayerData.instance.GetLevelNumber(PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel());
-		if(levelNumbaz == 1)
+		int levelNumber = PlayerData.instance.GetLevelNumber(PlayerData.instance.GetCurrentZone(), PlayerData.instance.GetCurrentLevel());
+		if(levelNumber == 1)
 		{
 			firstPenguinEndPosition = new Vector3(0.0f, -55.0f, 0.0f);
 			secondPenguinEndPosition = new Vector3(-10.0f, 20.0f, 0);
 		}
-		else if(levelNumbaz == 5)
+		else if(levelNumber == 5)
 		{
 			firstPenguinEndPosition = new Vector3(-90.0f, -40.0f, 0.0f);
 			secondPenguinEndPosition = new Vector3(80, -70, 0);
@@ -324,7 +324,7 @@ public class InputManager : MonoBehaviour
 	}
 
 	
-	public void RunCreateSmashTutorial()
+	public void RunCrateSmashTutorial()
 	{
 		SetCrateSmashTutorialState(CrateSmashTutorialState.Intro);
 	}
@@ -369,7 +369,7 @@ public class InputManager : MonoBehaviour
 		}
 	}
 	
-	private void UpdateCrashSmashTutorial()
+	private void UpdateCrateSmashTutorial()
 	{
 		// Default to off screen, nothing touched
 		mTouchPosition2 = Vector2.zero;

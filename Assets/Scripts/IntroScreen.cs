@@ -41,9 +41,7 @@ public class IntroScreen : GUIScreen
 		int levelNum = PlayerData.instance.GetCurrentLevel();
 		int levelNumber = PlayerData.instance.GetLevelNumber(zoneNum, levelNum);
 		
-		string levelString = levelNumber.ToString();
-		
-		levelLabelText.SetString(levelString);
+		levelLabelText.SetString(levelNumber.ToString());
 		
 		bool isEnterFromFree = (mScreenManager.GetPreviousScreenName() != "FishUpdateScreen");
 		isEnterFromFree = true;

@@ -19,7 +19,7 @@ public class PauseMenu : GUIScreen
 			int zoneNum = PlayerData.instance.GetCurrentZone();
 			int levelNum = PlayerData.instance.GetCurrentLevel() + 1;
 			
-			if((levelNum) < 10)
+			if(levelNum < PlayerData.levelCount)
 			{
 				bool isLevelLocked = !PlayerData.instance.IsLevelUnlocked(zoneNum, levelNum);
 				

@@ -17,7 +17,7 @@ public class LevelSelectScreen : GUIScreen
 	protected override void Start()
 	{
 		dragComponent.SetObjectOffset(300);
-		for(int i = 1; i <= 10; i++)
+		for(int i = 1; i <= PlayerData.levelCount; i++)
 		{
 			//Create an instance of a level button from the prefab
 			GameObject tButtonGroup = Instantiate(levelButtonPrefab) as GameObject;

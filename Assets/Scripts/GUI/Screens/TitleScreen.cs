@@ -21,7 +21,7 @@ public class TitleScreen : GUIScreen
 		ShowDeleteButton(1);
 		ShowDeleteButton(2);
 		
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < PlayerData.profileCount; i++)
 		{
 			if(PlayerData.instance.IsProfileInUse(i) == false)
 			{
