@@ -39,10 +39,10 @@ namespace PenguinPlayer
 
 			// Title: the three profiles
 			GameObject tTitleObject = tTitle.gameObject;
-			tTitle.profileButton = new GUIButton[3];
-			tTitle.deleteProfileButton = new GUIButton[3];
-			tTitle.profileButtonText = new LocalisedOptionTextComponent[3];
-			for (int i = 0; i < 3; i++)
+			tTitle.profileButton = new GUIButton[PlayerData.profileCount];
+			tTitle.deleteProfileButton = new GUIButton[PlayerData.profileCount];
+			tTitle.profileButtonText = new LocalisedOptionTextComponent[PlayerData.profileCount];
+			for (int i = 0; i < PlayerData.profileCount; i++)
 			{
 				string tLetter = ((char)('A' + i)).ToString();
 				tTitle.profileButton[i] = Build.Button("Profile" + tLetter, tTitleObject, tMainMenu.gameObject);
@@ -50,7 +50,7 @@ namespace PenguinPlayer
 				tTitle.profileButtonText[i].englishText1 = "New game";
 				tTitle.profileButtonText[i].englishText2 = "Zone %i";
 			}
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < PlayerData.profileCount; i++)
 			{
 				tTitle.deleteProfileButton[i] = Build.Button("DeleteProfile" + (char)('A' + i), tTitleObject);
 			}

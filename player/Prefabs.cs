@@ -11,7 +11,7 @@ namespace PenguinPlayer
 		public const string firework = "Prefabs/Firework";
 		public const string platform = "Platforms/Platform";
 
-		//! @brief Penguin shapes by the type the level files and Level.SelectShapeFromType name, with their size at full scale.
+		//! @brief Penguin shapes by the type the level files and Level.SelectShapeFromType name.
 		private static string[] sShapeTypes = { "Square", "GoldSquare", "SquareGirly", "SquarePinkSuit", "SquareSuitGlasses",
 			"Circle", "GoldCircle", "CircleNappy", "Triangle", "GoldTriangle", "Hexagon", "HexagonGlasses", "HexagonUncle",
 			"Rectangle", "RectangleHeadphones", "RectanglePantsGlasses", "RectanglePantsRed", "RectangleArmy", "RectangleFrank",
@@ -19,14 +19,12 @@ namespace PenguinPlayer
 
 		public static void Register()
 		{
-			foreach (string tType in sShapeTypes)
+			foreach (string tShapeType in sShapeTypes)
 			{
-				string tShapeType = tType;
 				Build.Prefab("Shapes/" + tShapeType, () => Penguin(tShapeType));
 			}
-			foreach (string tType in new string[] { "BalanceCrate", "BalanceCrate2", "BalanceCrate3" })
+			foreach (string tCrateType in new string[] { "BalanceCrate", "BalanceCrate2", "BalanceCrate3" })
 			{
-				string tCrateType = tType;
 				Build.Prefab("Shapes/" + tCrateType, () => Crate(tCrateType));
 			}
 			Build.Prefab("Shapes/BalanceEgg", Egg);

@@ -48,15 +48,15 @@ namespace UnityEngine
 		//! @brief The world point under that screen pixel, inPosition.z in front of the camera.
 		public Vector3 ScreenToWorldPoint(Vector3 inPosition)
 		{
-			Vector3 tCamera = transform.position;
-			return new Vector3(inPosition.x - Screen.width / 2 + tCamera.x, inPosition.y - Screen.height / 2 + tCamera.y, tCamera.z + inPosition.z);
+			Vector3 tCameraPosition = transform.position;
+			return new Vector3(inPosition.x - Screen.width / 2 + tCameraPosition.x, inPosition.y - Screen.height / 2 + tCameraPosition.y, tCameraPosition.z + inPosition.z);
 		}
 
 		//! @brief The screen pixel of a world point; z is its distance in front of the camera.
 		public Vector3 WorldToScreenPoint(Vector3 inPosition)
 		{
-			Vector3 tCamera = transform.position;
-			return new Vector3(inPosition.x - tCamera.x + Screen.width / 2, inPosition.y - tCamera.y + Screen.height / 2, inPosition.z - tCamera.z);
+			Vector3 tCameraPosition = transform.position;
+			return new Vector3(inPosition.x - tCameraPosition.x + Screen.width / 2, inPosition.y - tCameraPosition.y + Screen.height / 2, inPosition.z - tCameraPosition.z);
 		}
 	}
 }

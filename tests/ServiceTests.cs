@@ -8,8 +8,8 @@ using Xunit;
 
 namespace PenguinTests
 {
-	//! @brief The rules and services under the jobs, reached from the start.
-	public class ServiceJobTests : GameTest
+	//! @brief The rules and services the scenes rest on, reached from the start.
+	public class ServiceTests : GameTest
 	{
 		private static void AwardFish(int inFishCount, int inZone, int inLevel)
 		{

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace PenguinTests
 {
-	//! @brief The jobs of scene 2, played from the start.
-	public class GameJobTests : GameTest
+	//! @brief Scene 2 (Game2D), played from the start.
+	public class GameSceneTests : GameTest
 	{
 		//! @brief The numbers the 3-2-1 showed until the target fish was awarded (at most inSeconds).
 		private static List<string> CountdownUntilTargetFish(float inSeconds)

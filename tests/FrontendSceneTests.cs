@@ -5,8 +5,8 @@ using Xunit;
 
 namespace PenguinTests
 {
-	//! @brief The jobs of scenes 0 and 1, played from the start.
-	public class FrontendJobTests : GameTest
+	//! @brief Scenes 0 and 1 (InitialLoad2D, Frontend2D), played from the start.
+	public class FrontendSceneTests : GameTest
 	{
 		[Fact]
 		public void LaunchStartsTheManagersThenLoadsTheFrontendAFrameLater()
