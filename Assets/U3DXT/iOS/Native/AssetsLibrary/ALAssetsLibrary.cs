@@ -14,10 +14,10 @@ namespace U3DXT.iOS.Native.AssetsLibrary
         }
         private static object _writeImageDataToSavedPhotosAlbum_metadata_completionBlock__completionBlock_callback(Delegate _callbackGeneric, System.Collections.Generic.Dictionary<string, object> args) {
             var _callback = _callbackGeneric as Action<Foundation.NSURL, Foundation.NSError>;
-            var param0 = _ObjectCache._Create(typeof(Foundation.NSURL), args["assetURL"] as string) as Foundation.NSURL;
-            var param1 = _ObjectCache._Create(typeof(Foundation.NSError), args["error"] as string) as Foundation.NSError;
+            var assetURL = _ObjectCache._Create(typeof(Foundation.NSURL), args["assetURL"] as string) as Foundation.NSURL;
+            var error = _ObjectCache._Create(typeof(Foundation.NSError), args["error"] as string) as Foundation.NSError;
 
-            _callback(param0, param1);
+            _callback(assetURL, error);
             return null;
         }
 
@@ -28,10 +28,10 @@ namespace U3DXT.iOS.Native.AssetsLibrary
         }
         private static object _writeImageToSavedPhotosAlbum_metadata_completionBlock__completionBlock_callback(Delegate _callbackGeneric, System.Collections.Generic.Dictionary<string, object> args) {
             var _callback = _callbackGeneric as Action<Foundation.NSURL, Foundation.NSError>;
-            var param0 = _ObjectCache._Create(typeof(Foundation.NSURL), args["assetURL"] as string) as Foundation.NSURL;
-            var param1 = _ObjectCache._Create(typeof(Foundation.NSError), args["error"] as string) as Foundation.NSError;
+            var assetURL = _ObjectCache._Create(typeof(Foundation.NSURL), args["assetURL"] as string) as Foundation.NSURL;
+            var error = _ObjectCache._Create(typeof(Foundation.NSError), args["error"] as string) as Foundation.NSError;
 
-            _callback(param0, param1);
+            _callback(assetURL, error);
             return null;
         }
 

@@ -20,12 +20,12 @@ namespace U3DXT.iOS.Native.CoreFoundation
             Type t = typeof(T);
             var constructor = t.GetConstructor(s_constructorTypes);
 
-            var tmp = constructor.Invoke(new object[] { _newHelper }) as T;
-            tmp._className = t.Name;
-            tmp._uuid = Uuid;
-            tmp._referenced = this;
+            var result = constructor.Invoke(new object[] { _newHelper }) as T;
+            result._className = t.Name;
+            result._uuid = Uuid;
+            result._referenced = this;
 
-            return tmp;
+            return result;
         }
 
         public CFType referenced {

@@ -364,7 +364,7 @@ namespace U3DXT.iOS.Native.Foundation
 		public Dictionary<object, object>
 		userInfo
 		{
-			get { return (Dictionary<object, object>)notification.UserInfo(); }
+			get { return notification.UserInfo(); }
 		}
 	}
 }

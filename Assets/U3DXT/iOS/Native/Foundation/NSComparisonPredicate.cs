@@ -66,10 +66,10 @@ namespace U3DXT.iOS.Native.Foundation
         protected static extern String UP_NSComparisonPredicate_predicateWithBlock_(String block);
         private static object _predicateWithBlock__block_callback(Delegate _callbackGeneric, System.Collections.Generic.Dictionary<string, object> args) {
             var _callback = _callbackGeneric as Func<object, System.Collections.Generic.Dictionary<object, object>, bool>;
-            var param0 = _Serializer._Deserialize(args["evaluatedObject"]);
-            var param1 = _Serializer._Deserialize(args["bindings"]) as System.Collections.Generic.Dictionary<object, object>;
+            var evaluatedObject = _Serializer._Deserialize(args["evaluatedObject"]);
+            var bindings = _Serializer._Deserialize(args["bindings"]) as System.Collections.Generic.Dictionary<object, object>;
 
-            var _ret = _Serializer._Serialize(_callback(param0, param1));
+            var _ret = _Serializer._Serialize(_callback(evaluatedObject, bindings));
             return _ret;
         }
         public new static NSPredicate Predicate(Func<object, System.Collections.Generic.Dictionary<object, object>, bool> block) {

@@ -116,7 +116,7 @@ namespace U3DXT.iOS.Native.Foundation
         public static NSValue Value(
             Matrix4x4 transform)
         {
-            var uuid = UP_NSValue_valueWithCGAffineTransform_(_Serializer._Serialize((object) transform));
+            var uuid = UP_NSValue_valueWithCGAffineTransform_(_Serializer._Serialize(transform));
             return _ObjectCache._Create(typeof(NSValue), uuid) as NSValue;
         }
         
@@ -124,7 +124,7 @@ namespace U3DXT.iOS.Native.Foundation
         public static NSValue Value(
             Vector2 point)
         {
-            var uuid = UP_NSValue_valueWithCGPoint_(_Serializer._Serialize((object) point));
+            var uuid = UP_NSValue_valueWithCGPoint_(_Serializer._Serialize(point));
             return _ObjectCache._Create(typeof(NSValue), uuid) as NSValue;
         }
         
@@ -132,7 +132,7 @@ namespace U3DXT.iOS.Native.Foundation
         public static NSValue Value(
             Rect rect)
         {
-            var uuid = UP_NSValue_valueWithCGRect_(_Serializer._Serialize((object) rect));
+            var uuid = UP_NSValue_valueWithCGRect_(_Serializer._Serialize(rect));
             return _ObjectCache._Create(typeof(NSValue), uuid) as NSValue;
         }
         
@@ -140,7 +140,7 @@ namespace U3DXT.iOS.Native.Foundation
         public static NSValue Value(
             Size size)
         {
-            var uuid = UP_NSValue_valueWithCGSize_(_Serializer._Serialize((object) size));
+            var uuid = UP_NSValue_valueWithCGSize_(_Serializer._Serialize(size));
             return _ObjectCache._Create(typeof(NSValue), uuid) as NSValue;
         }
         
@@ -156,7 +156,7 @@ namespace U3DXT.iOS.Native.Foundation
         public static NSValue Value(
             NSRange range)
         {
-            var uuid = UP_NSValue_valueWithRange_(_Serializer._Serialize((object) range));
+            var uuid = UP_NSValue_valueWithRange_(_Serializer._Serialize(range));
             return _ObjectCache._Create(typeof(NSValue), uuid) as NSValue;
         }
         
@@ -205,8 +205,7 @@ namespace U3DXT.iOS.Native.Foundation
         //  NSRange rangeValue()
         public virtual NSRange RangeValue()
         {
-            var uuid = UP_NSValue_rangeValue(Uuid);
-            return (NSRange) _Serializer._Deserialize(uuid);
+            return (NSRange) _Serializer._Deserialize(UP_NSValue_rangeValue(Uuid));
         }
         
         #endregion

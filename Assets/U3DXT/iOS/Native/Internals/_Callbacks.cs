@@ -64,19 +64,19 @@ namespace U3DXT.iOS.Native.Internals
             if(cbInfo != null)
             {
                 WeakReference weakRef = cbInfo._callback as WeakReference;
-                Delegate tmp = ((weakRef != null && weakRef.IsAlive) ? weakRef.Target : cbInfo._callback) as Delegate;
+                Delegate callback = ((weakRef != null && weakRef.IsAlive) ? weakRef.Target : cbInfo._callback) as Delegate;
 
-                if(tmp != null)
+                if(callback != null)
                 {
                     Dictionary<string, object> args = Json.Deserialize(argsJson) as Dictionary<string, object>;
-                    result = cbInfo._helper(tmp, args) as string;
+                    result = cbInfo._helper(callback, args) as string;
                 }
                 else
                 {
                     Debug.Log("no callback: " + callbackId);
                 }
 
-                if(cbInfo._oneTime || tmp == null)
+                if(cbInfo._oneTime || callback == null)
                 {
                     _Remove(callbackId);
                 }
